@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SceneLoader : SceneLogic
+{
+    protected override void Init()
+    {
+        Debug.Log("Loading Screen initialized.");
+        // Loads the scene LevelManager queued.
+        Application.LoadLevelAsync(LevelManager.toBeLoaded);
+    }
+}
