@@ -1,0 +1,76 @@
+// The Intro scene: the story with its birds and text boxes, then the invitation map.
+using UnityEngine;
+
+namespace RoyalBall
+{
+    public static partial class Scenes
+    {
+        static void Intro() {
+            SceneKit kit = Common(global::Scenes.Intro_Invitation);
+            IntroSceneLogic logic = kit.Add<IntroSceneLogic>("Intro Scene Logic");
+            logic.sceneCam = kit.Add<Camera>("Intro Camera");
+            logic.introCam = Animated(kit, "IntroCam", "IntroCam_Shot1");
+            logic.heroBird = Animated(kit, "Hero Bird", "BB_intro1");
+            logic.redBird = Animated(kit, "Red Bird", "RB_intro1");
+            logic.yellowBird = Animated(kit, "Yellow Bird", "YB_intro1");
+            logic.envelope = Animated(kit, "Envelope", "envelope_intro1");
+            logic.titleFade = Animated(kit, "Title Fade", "TitleFade");
+            // The hero bird's clip cues the red and yellow birds; the envelope follows the hero bird's cue.
+            logic.heroBird.gameObject.AddComponent<IntroBird_ACEventHandler>().otherController = logic.redBird;
+            EnvelopeBird_ACEventHandler envelope = logic.envelope.gameObject.AddComponent<EnvelopeBird_ACEventHandler>();
+            envelope.otherController = logic.heroBird;
+            envelope.animName = "envelope_intro2";
+            logic.textBox1 = Popup(kit, "INTRO - TextBox 1 Container");
+            logic.textBox2 = Popup(kit, "INTRO - TextBox 2 Container");
+            logic.textBox3 = Popup(kit, "INTRO - TextBox 3 Container");
+            logic.skipIntroButton = Button(kit, "Skip Intro Button");
+            logic.invitation = Invitation(kit, logic.sceneCam);
+            kit.Fill();
+        }
+
+        static AnimationController Animated(SceneKit kit, string name, string clip) {
+            AnimationController controller = kit.Add<AnimationController>(name);
+            controller.animation.clip = new AnimationClip(clip, 2f);
+            return controller;
+        }
+
+        /// <summary>An NGUI button: sprite, collider and button behaviour on one object.</summary>
+        public static UIButton Button(SceneKit kit, string name, Transform parent = null) {
+            UIButton button = kit.Add<UIButton>(name, parent);
+            button.gameObject.AddComponent<UISprite>();
+            button.gameObject.AddComponent<BoxCollider>();
+            return button;
+        }
+
+        public static T Popup<T>(SceneKit kit, string name) where T : UIPopupPanel {
+            T popup = kit.Add<T>(name);
+            popup.gameObject.AddComponent<UIPanel>();
+            popup.closeButton = Button(kit, "Close Button", popup.transform);
+            popup.closeButton.gameObject.AddComponent<UISpriteAnimation>();
+            return popup;
+        }
+        public static UIPopupPanel Popup(SceneKit kit, string name) { return Popup<UIPopupPanel>(kit, name); }
+
+        /// <summary>The invitation map: logic, GUI with three section buttons, open/close/replay buttons and its text box.</summary>
+        public static InvitationLogic Invitation(SceneKit kit, Camera sceneCamera) {
+            InvitationLogic logic = kit.Add<InvitationLogic>("Invitation");
+            logic.sceneCamera = sceneCamera;
+            InvitationGUI gui = kit.Add<InvitationGUI>("Invitation GUI");
+            logic.gui = gui;
+            gui.invitationLogic = logic;
+            gui.openMenuBtn = Button(kit, "Invitation Button", gui.transform);
+            gui.closeMenuBtn = Button(kit, "Close Map Button", gui.transform);
+            gui.replayIntroButton = Button(kit, "Replay Intro Button", gui.transform);
+            gui.mapContents = kit.Object("Map Contents", gui.transform);
+            gui.textBox = Popup(kit, "Invitation TextBox");
+            string[] sections = { "Dress Up Button", "Carriage Button", "Dance Button" };
+            gui.menuButtons = new InvitationMenuButton[3];
+            for (int i = 0; i < 3; i++) {
+                gui.menuButtons[i] = kit.Add<InvitationMenuButton>(sections[i], gui.mapContents.transform);
+                gui.menuButtons[i].gameObject.AddComponent<BoxCollider>();
+                gui.menuButtons[i].bgSprite = kit.Add<UISprite>("Background", gui.menuButtons[i].transform).gameObject;
+            }
+            return logic;
+        }
+    }
+}
