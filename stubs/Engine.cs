@@ -268,7 +268,7 @@ namespace UnityEngine
 
         /// <summary>Forgets every object, timer and cached setting: a fresh start of the player.</summary>
         public static void Reset() {
-            foreach (GameObject g in objects.ToArray()) g.destroyed = true;
+            foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
             objects.Clear(); invokes.Clear(); pendingDestroys.Clear(); exceptions.Clear();
             levelToLoad = null; levelOperation = null; frameCount = 0;
             Time.Reset(); Input.Reset(); PlayerPrefs.Unload(); GUI.Reset(); Application.loadedLevelName = "";

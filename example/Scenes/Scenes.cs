@@ -9,6 +9,11 @@ namespace RoyalBall
         public static void RegisterAll() {
             Engine.RegisterScene("Loading", Loading);
             Engine.RegisterScene("Intro", Intro);
+            Engine.RegisterScene("DressUp", DressUp);
+            Engine.RegisterScene("CarriageCustomization", CarriageCustomization);
+            Engine.RegisterScene("CastleCutscene", CastleCutscene);
+            Engine.RegisterScene("Dance", Dance);
+            Engine.RegisterScene("BrariLio", BrariLio);
         }
 
         /// <summary>Every clip the game plays by name; the dance song's parts have their real lengths.</summary>
