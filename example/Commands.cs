@@ -89,7 +89,7 @@ namespace RoyalBall
                 bool button = g.GetComponent<UIButton>() != null || g.GetComponent<UIEventListener>() != null;
                 if (sprite != null && sprite.enabled && sprite.color.a > 0)
                     Console.WriteLine((button ? "button " : "sprite ") + g.name + (string.IsNullOrEmpty(sprite.spriteName) ? "" : " [" + sprite.spriteName + "]"));
-                else if (button && g.collider != null && g.collider.enabled) Console.WriteLine("button " + g.name);
+                else if (sprite == null && button && g.collider != null && g.collider.enabled) Console.WriteLine("button " + g.name);
             }
             foreach (string s in GUI.shown) Console.WriteLine("gui " + s);
         }

@@ -223,6 +223,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
+        internal bool destroying;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -310,9 +311,10 @@ namespace UnityEngine
             foreach (var d in pendingDestroys.Where(d => d.at <= Time.time + 1e-4f).ToArray()) { pendingDestroys.Remove(d); DestroyNow(d.obj); }
             Input.EndFrame();
             if (levelToLoad != null) {
-                string name = levelToLoad; levelToLoad = null;
+                string name = levelToLoad; AsyncOperation op = levelOperation;
+                levelToLoad = null; levelOperation = null;
                 LoadScene(name);
-                if (levelOperation != null) { levelOperation.isDone = true; levelOperation = null; }
+                if (op != null) op.isDone = true;
             }
         }
 
@@ -373,8 +375,12 @@ namespace UnityEngine
         internal static void DestroyNow(Object o) {
             if (ReferenceEquals(o, null) || o.destroyed) return;
             if (o is GameObject g) {
-                foreach (Transform t in g.transform.SelfAndDescendants().Reverse().ToArray()) {
-                    foreach (Component c in t.gameObject.components.ToArray()) DestroyComponent(c);
+                // Every script of the tree is told first, while its siblings can still be found.
+                Transform[] tree = g.transform.SelfAndDescendants().Reverse().ToArray();
+                foreach (Transform t in tree) foreach (Component c in t.gameObject.components.ToArray()) if (c is Behaviour b) Disable(b);
+                foreach (Transform t in tree) foreach (Component c in t.gameObject.components.ToArray()) DestroyComponent(c);
+                foreach (Transform t in tree) {
+                    foreach (Component c in t.gameObject.components) c.destroyed = true;
                     t.gameObject.destroyed = true;
                     objects.Remove(t.gameObject);
                 }
@@ -383,6 +389,7 @@ namespace UnityEngine
             else if (o is Component c) {
                 if (c is Transform) return;
                 DestroyComponent(c);
+                c.destroyed = true;
                 c.gameObject.components.Remove(c);
             }
             else o.destroyed = true;
@@ -395,10 +402,9 @@ namespace UnityEngine
                 if (b is MonoBehaviour mb) {
                     foreach (Coroutine co in mb.coroutines.ToArray()) StopRoutine(co);
                     invokes.RemoveAll(i => i.target == (object)mb);
-                    if (b.awoken) Call(mb, "OnDestroy", null, false);
+                    if (b.awoken && !mb.destroying) { mb.destroying = true; Call(mb, "OnDestroy", null, false); }
                 }
             }
-            c.destroyed = true;
         }
 
         // ---- messages ----

@@ -1,6 +1,7 @@
 // The tests' host: a clean data folder and player for each test, the example's scenes and commands.
 using System;
 using System.IO;
+using System.Reflection;
 using RoyalBall;
 using UnityEngine;
 using Xunit;
@@ -29,8 +30,19 @@ namespace RoyalBall.Tests
         /// <summary>Forgets what was logged, to look at what comes next.</summary>
         protected void ClearLog() { output.GetStringBuilder().Clear(); }
 
-        /// <summary>Opens a scene as the start does.</summary>
-        protected void Start(string scene) { Engine.LoadScene(scene); }
+        /// <summary>Opens a scene as the start does, as the first scene of a new launch.</summary>
+        protected void Start(string scene) {
+            // The game keeps per-launch flags in statics; a new launch starts them afresh.
+            SetStatic(typeof(GameData), "_justLaunched", true);
+            SetStatic(typeof(GameData), "_jLSet", false);
+            FlurryManager.firstRun = true;
+            LevelManager.firstLaunch = true;
+            Engine.LoadScene(scene);
+        }
+
+        static void SetStatic(Type type, string field, object value) {
+            type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
+        }
 
         /// <summary>A new launch on the same data folder: the player forgets everything but the saved file.</summary>
         protected void Restart(string scene) { Engine.Reset(); Start(scene); }

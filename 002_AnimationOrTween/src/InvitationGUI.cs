@@ -109,6 +109,7 @@ public class InvitationGUI : GUIManager
         if (UIEventListener.Get(replayIntroButton.gameObject).onClick == null)
             UIEventListener.Get(replayIntroButton.gameObject).onClick += OnReplayButtonClick;
 		 
+		closeMenuBtn.gameObject.SetActiveRecursively(true);
         replayIntroButton.gameObject.SetActiveRecursively(true);
         mapContents.SetActiveRecursively(true);
 		copyright.alpha = 1f;
