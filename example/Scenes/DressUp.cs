@@ -115,14 +115,16 @@ namespace RoyalBall
             unlock.GameUnlockPanel = UiPopup(kit, "Carriage Unlocked Popup", ui);
             unlock.introMarkerImages = kit.Object("Marker Images", unlock.transform);
             string[] dresses = OutfitConfiguration.dressNames;
+            // Per outfit, the image shown when it is unlocked, with its check mark.
+            unlock.ARUnlockImages = new GameObject[dresses.Length];
             unlock.ARUnlockMarkerImages = new DressUpUnlockMarkerImage[dresses.Length];
             for (int i = 0; i < dresses.Length; i++) {
-                DressUpUnlockMarkerImage image = kit.Add<DressUpUnlockMarkerImage>(dresses[i] + " Marker", unlock.introMarkerImages.transform);
+                DressUpUnlockMarkerImage image = kit.Add<DressUpUnlockMarkerImage>(dresses[i] + " Unlocked", unlock.transform);
                 image.checkMarkSprite = kit.Add<UITexture>("Check Mark", image.transform);
                 image.checkMark = image.checkMarkSprite.gameObject;
+                unlock.ARUnlockImages[i] = image.gameObject;
                 unlock.ARUnlockMarkerImages[i] = image;
             }
-            kit.Size<DressUpUnlockGUI>("ARUnlockImages", dresses.Length);
 
             // The mirror photo: its GUI (shared with DressUpGUI), logic, share controller and its own camera.
             PhotoOpGUI photo = kit.Add<PhotoOpGUI>("Photo GUI", ui);
