@@ -271,7 +271,7 @@ namespace UnityEngine
             foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
             objects.Clear(); invokes.Clear(); pendingDestroys.Clear(); exceptions.Clear();
             levelToLoad = null; levelOperation = null; frameCount = 0;
-            Time.Reset(); Input.Reset(); PlayerPrefs.Unload(); GUI.Reset(); Application.loadedLevelName = "";
+            Time.Reset(); Input.Reset(); PlayerPrefs.Unload(); QualitySettings.Reset(); GUI.Reset(); Application.loadedLevelName = "";
         }
 
         /// <summary>Loads a scene at once: destroys the current one and builds the registered scene.</summary>

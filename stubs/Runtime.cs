@@ -194,6 +194,7 @@ namespace UnityEngine
         static int level = 3;
         public static int GetQualityLevel() { return level; }
         public static void SetQualityLevel(int index) { level = index; Debug.Log("Quality level set to " + index); }
+        internal static void Reset() { level = 3; }
     }
 
     public static class Debug

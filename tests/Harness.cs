@@ -1,6 +1,8 @@
 // The tests' host: a clean data folder and player for each test, the example's scenes and commands.
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using RoyalBall;
 using UnityEngine;
 using Xunit;
@@ -19,6 +21,8 @@ namespace RoyalBall.Tests
         protected GameTest() {
             Environment.SetEnvironmentVariable("UNITY_DATA_PATH", dataPath);
             Engine.Reset();
+            ResetGameStatics();
+            SystemInfo.device = new DeviceProfile();
             Scenes.RegisterAll();
             Console.SetOut(output);
         }
@@ -33,7 +37,16 @@ namespace RoyalBall.Tests
         protected void Start(string scene) { Engine.LoadScene(scene); }
 
         /// <summary>A new launch on the same data folder: the player forgets everything but the saved file.</summary>
-        protected void Restart(string scene) { Engine.Reset(); Start(scene); }
+        protected void Restart(string scene) { Engine.Reset(); ResetGameStatics(); Start(scene); }
+
+        /// <summary>The game's static fields back to their initial values, as in a new process (the static constructor runs again).</summary>
+        static unsafe void ResetGameStatics() {
+            foreach (Type t in typeof(GameData).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters && !t.Name.StartsWith("<"))) {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                if (t.TypeInitializer != null) ((delegate*<void>)t.TypeInitializer.MethodHandle.GetFunctionPointer())();
+            }
+        }
 
         protected void Run(params string[] lines) { foreach (string line in lines) Assert.True(commands.Run(line), line); }
 
