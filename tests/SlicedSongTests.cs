@@ -1,0 +1,48 @@
+// J19: the sliced song, driven by SlicedSongTester's keys.
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+namespace RoyalBall.Tests
+{
+    public class SlicedSongTests : GameTest
+    {
+        /// <summary>A scene holding the song (intro, three middle sections, outro) and its tester.</summary>
+        static void SongScene() {
+            var kit = new SceneKit();
+            SlicedSong song = kit.Add<SlicedSong>("Sliced Song");
+            song.intro = new AudioClip("Intro", 1f);
+            song.midSections = new[] { new AudioClip("Verse", 0.5f), new AudioClip("Chorus", 0.5f), new AudioClip("Bridge", 0.5f) };
+            song.outro = new AudioClip("Outro", 1f);
+            kit.Add<SlicedSongTester>("Sliced Song Tester").song = song;
+        }
+
+        /// <summary>Presses the key, then runs frames for that long, noting each clip the song starts.</summary>
+        void Listen(string key, float seconds, List<string> heard) {
+            AudioSource source = Find<SlicedSong>().audio;
+            for (int i = 0; i < Mathf.RoundToInt(seconds / Time.Frame); i++) {
+                bool was = source.isPlaying;
+                AudioClip clip = source.clip;
+                float time = source.time;
+                Run(i == 0 ? "key " + key : "wait 0.0334");
+                if (source.isPlaying && (!was || source.clip != clip || source.time < time)) heard.Add(source.clip.name);
+            }
+        }
+
+        [Fact]
+        public void J19_SlicedSong() {
+            Engine.RegisterScene("SlicedSong", SongScene);
+            Start("SlicedSong");
+            var heard = new List<string>();
+            Listen("Space", 3.2f, heard);
+            Assert.Equal(new[] { "Intro", "Verse", "Chorus", "Bridge", "Verse", "Chorus" }, heard);
+            Assert.DoesNotContain("All done!", Log);
+            Listen("DownArrow", 3f, heard);
+            // The outro waits for the section that was playing, then the song ends once.
+            Assert.Equal(new[] { "Intro", "Verse", "Chorus", "Bridge", "Verse", "Chorus", "Outro" }, heard);
+            Assert.False(Find<SlicedSong>().audio.isPlaying);
+            Assert.Single(Regex.Matches(Log, "All done!"));
+        }
+    }
+}
