@@ -1,6 +1,7 @@
 // The tests' host: a clean data folder and player for each test, the example's scenes and commands.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using RoyalBall;
 using UnityEngine;
@@ -20,6 +21,8 @@ namespace RoyalBall.Tests
         protected GameTest() {
             Environment.SetEnvironmentVariable("UNITY_DATA_PATH", dataPath);
             Engine.Reset();
+            ResetGameStatics();
+            SystemInfo.device = new DeviceProfile();
             Scenes.RegisterAll();
             Console.SetOut(output);
         }
@@ -30,22 +33,20 @@ namespace RoyalBall.Tests
         /// <summary>Forgets what was logged, to look at what comes next.</summary>
         protected void ClearLog() { output.GetStringBuilder().Clear(); }
 
-        /// <summary>Opens a scene as the start does, as the first scene of a new launch.</summary>
-        protected void Start(string scene) {
-            // The game keeps per-launch flags in statics; a new launch starts them afresh.
-            SetStatic(typeof(GameData), "_justLaunched", true);
-            SetStatic(typeof(GameData), "_jLSet", false);
-            FlurryManager.firstRun = true;
-            LevelManager.firstLaunch = true;
-            Engine.LoadScene(scene);
-        }
-
-        static void SetStatic(Type type, string field, object value) {
-            type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
-        }
+        /// <summary>Opens a scene as the start does.</summary>
+        protected void Start(string scene) { Engine.LoadScene(scene); }
 
         /// <summary>A new launch on the same data folder: the player forgets everything but the saved file.</summary>
-        protected void Restart(string scene) { Engine.Reset(); Start(scene); }
+        protected void Restart(string scene) { Engine.Reset(); ResetGameStatics(); Start(scene); }
+
+        /// <summary>The game's static fields back to their initial values, as in a new process (the static constructor runs again).</summary>
+        static unsafe void ResetGameStatics() {
+            foreach (Type t in typeof(GameData).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters && !t.Name.StartsWith("<"))) {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                if (t.TypeInitializer != null) ((delegate*<void>)t.TypeInitializer.MethodHandle.GetFunctionPointer())();
+            }
+        }
 
         protected void Run(params string[] lines) { foreach (string line in lines) Assert.True(commands.Run(line), line); }
 
