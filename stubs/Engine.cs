@@ -11,7 +11,7 @@ namespace UnityEngine
     public class Object
     {
         static int nextId;
-        internal bool destroyed;
+        internal bool destroyed, destroying;
         internal int id = ++nextId;
         public virtual string name { get; set; }
 
@@ -373,8 +373,11 @@ namespace UnityEngine
         internal static void DestroyNow(Object o) {
             if (ReferenceEquals(o, null) || o.destroyed) return;
             if (o is GameObject g) {
-                foreach (Transform t in g.transform.SelfAndDescendants().Reverse().ToArray()) {
-                    foreach (Component c in t.gameObject.components.ToArray()) DestroyComponent(c);
+                Transform[] tree = g.transform.SelfAndDescendants().Reverse().ToArray();
+                // The whole tree gets OnDisable/OnDestroy before any of it is freed: siblings are still found then.
+                foreach (Transform t in tree) foreach (Component c in t.gameObject.components.ToArray()) DestroyComponent(c, false);
+                foreach (Transform t in tree) {
+                    foreach (Component c in t.gameObject.components) c.destroyed = true;
                     t.gameObject.destroyed = true;
                     objects.Remove(t.gameObject);
                 }
@@ -388,8 +391,9 @@ namespace UnityEngine
             else o.destroyed = true;
         }
 
-        static void DestroyComponent(Component c) {
-            if (c.destroyed) return;
+        static void DestroyComponent(Component c, bool free = true) {
+            if (c.destroyed || c.destroying) return;
+            c.destroying = true;
             if (c is Behaviour b) {
                 Disable(b);
                 if (b is MonoBehaviour mb) {
@@ -398,7 +402,7 @@ namespace UnityEngine
                     if (b.awoken) Call(mb, "OnDestroy", null, false);
                 }
             }
-            c.destroyed = true;
+            c.destroyed = free;
         }
 
         // ---- messages ----

@@ -174,9 +174,6 @@ namespace BrariLio
 	
 		private IEnumerator LerpToTransform(Transform target)
 		{
-			if(lerp)
-				StopCoroutine("LerpToTransform");
-	
 			lerp = true;
 	
 			// Starting one frame back means the first loop step brings runningTime to the current
