@@ -272,6 +272,7 @@ namespace UnityEngine
             objects.Clear(); invokes.Clear(); pendingDestroys.Clear(); exceptions.Clear();
             levelToLoad = null; levelOperation = null; frameCount = 0;
             Time.Reset(); Input.Reset(); PlayerPrefs.Unload(); GUI.Reset(); Application.loadedLevelName = "";
+            Screen.SetResolution(1024, 768, true);
         }
 
         /// <summary>Loads a scene at once: destroys the current one and builds the registered scene.</summary>
@@ -555,7 +556,8 @@ namespace UnityEngine
         }
 
         internal static Type FindType(string name) {
-            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null);
+            // Engine types go by their short name too, as in AddComponent("BoxCollider").
+            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).FirstOrDefault(t => t != null);
         }
     }
 

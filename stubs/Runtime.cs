@@ -144,8 +144,10 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get { return 1024; } }
-        public static int height { get { return 768; } }
+        public static int width { get; private set; } = 1024;
+        public static int height { get; private set; } = 768;
+        /// <summary>Another screen size (the host's device; 1024x768 after a reset).</summary>
+        public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
         public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
         public static int sleepTimeout = SleepTimeout.SystemSetting;
     }
