@@ -11,7 +11,7 @@ namespace UnityEngine
     public class Object
     {
         static int nextId;
-        internal bool destroyed;
+        internal bool destroyed, destroying;
         internal int id = ++nextId;
         public virtual string name { get; set; }
 
@@ -223,7 +223,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal bool destroying;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -273,6 +272,7 @@ namespace UnityEngine
             objects.Clear(); invokes.Clear(); pendingDestroys.Clear(); exceptions.Clear();
             levelToLoad = null; levelOperation = null; frameCount = 0;
             Time.Reset(); Input.Reset(); PlayerPrefs.Unload(); QualitySettings.Reset(); GUI.Reset(); Application.loadedLevelName = "";
+            Screen.SetResolution(1024, 768, true);
         }
 
         /// <summary>Loads a scene at once: destroys the current one and builds the registered scene.</summary>
@@ -396,13 +396,14 @@ namespace UnityEngine
         }
 
         static void DestroyComponent(Component c) {
-            if (c.destroyed) return;
+            if (c.destroyed || c.destroying) return;
+            c.destroying = true;
             if (c is Behaviour b) {
                 Disable(b);
                 if (b is MonoBehaviour mb) {
                     foreach (Coroutine co in mb.coroutines.ToArray()) StopRoutine(co);
                     invokes.RemoveAll(i => i.target == (object)mb);
-                    if (b.awoken && !mb.destroying) { mb.destroying = true; Call(mb, "OnDestroy", null, false); }
+                    if (b.awoken) Call(mb, "OnDestroy", null, false);
                 }
             }
         }
@@ -557,6 +558,7 @@ namespace UnityEngine
         }
 
         internal static Type FindType(string name) {
+            // Engine types go by their short name too, as in AddComponent("BoxCollider").
             return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).FirstOrDefault(t => t != null);
         }
     }
