@@ -80,6 +80,7 @@ namespace RoyalBall
         public static void Look() {
             Console.WriteLine("--- screen (" + Application.loadedLevelName + ") ---");
             Console.WriteLine("cameras: " + string.Join(", ", Camera.allCameras.Select(c => c.name)));
+            Console.WriteLine("renderers: " + string.Join(", ", Engine.Objects.Where(g => g.activeInHierarchy && g.renderer != null && g.renderer.enabled && g.renderer is MeshRenderer).Select(g => g.name)));
             foreach (GameObject g in Engine.Objects.Where(g => g.activeInHierarchy)) {
                 UIPopupPanel popup = g.GetComponent<UIPopupPanel>();
                 if (popup != null && popup.enabled && popup.isOpen) Console.WriteLine("popup: " + g.name);

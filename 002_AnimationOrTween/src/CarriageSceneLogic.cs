@@ -51,13 +51,13 @@ public class CarriageSceneLogic : SceneLogic
 
 	private void OnCarriageUpdated(CarriageConfiguration config)
 	{
+        if (carriageWindow.sheen)
+            carriageWindow.sheen.enabled = false;
+
 		// Only bodies 0-2 have a window sheen; any other body, including the -1 used to hide the
 		// carriage, clears the sheen.
 		if (config.body < 0 || config.body > 2)
 		{
-            if (carriageWindow.sheen)
-                carriageWindow.sheen.enabled = false;
-            
             carriageWindow.sheen = null;
             return;
         }
@@ -86,8 +86,8 @@ public class CarriageSceneLogic : SceneLogic
 		gui.OnSceneEnter(GameData.HasPlayedThrough(1));
 		if (GameData.HasPlayedThrough(1))
 		{
-			// Indexes the sheen array directly, so the saved body must be in range 0-2 here.
-			carriageWindow.sheen = carriageWindowSheens[GameData.carriageConfig.body];
+			// The saved body picks its sheen by the same rule as an update, so a body without a sheen shows none.
+			OnCarriageUpdated(GameData.carriageConfig);
             carriageWindow.OnPress += OnCarriageWindowPress;
 			carriageWindow.enabled = true;
 			gui.walkthroughMode = false;
