@@ -84,8 +84,10 @@ namespace RoyalBall.Tests
             Assert.Equal(CarriageGUI.UIState.Augmented_Active, gui.currState);
             Assert.True(Shown("AR Environment") && Shown("AR Bird") && Shown("Body 3"));
             Assert.True(gui.CarriageUIGroup.activeSelf && !gui.augmentButton.gameObject.activeSelf);
+            Assert.Equal(0f, gui.customizeButtons[1].transform.localPosition.x, 1);
             Run("marker 0 lost", "wait 2");
             Assert.Equal(CarriageGUI.UIState.Augmented, gui.currState);
+            Assert.Equal(100f, gui.customizeButtons[1].transform.localPosition.x, 1);
             Assert.False(Shown("AR Environment") || Shown("AR Bird") || Shown("Body 3"));
             Run("marker 0 found", "wait 2", "tap AR Back Button", "wait 2");
             Assert.False(Find<ARManager>().AR);
