@@ -19,7 +19,7 @@ namespace RoyalBall
             switch (p[0]) {
                 case "tap": Tap(rest); break;
                 case "wait": Wait(Number(p[1])); return true;
-                case "event": Event(p[1], string.Join(" ", p.Skip(2))); break;
+                case "event": Event(p.Skip(1).ToArray()); break;
                 case "marker": Marker(int.Parse(p[1]), p[2] == "found"); break;
                 case "turn": Input.compass.magneticHeading = Mathf.Repeat(Input.compass.magneticHeading + Number(p[1]), 360f); break;
                 case "tilt":
@@ -70,6 +70,15 @@ namespace RoyalBall
         }
 
         public static void Event(string name, string evt) { Named(name)?.SendMessage("CueEvent", evt); }
+
+        /// <summary>Object name and event name may both hold spaces: the longest leading words naming an active object are the name.</summary>
+        static void Event(string[] words) {
+            for (int n = words.Length - 1; n > 0; n--) {
+                string name = string.Join(" ", words.Take(n));
+                if (GameObject.Find(name) != null) { Event(name, string.Join(" ", words.Skip(n))); return; }
+            }
+            Console.WriteLine("no active object for: event " + string.Join(" ", words));
+        }
 
         public static void Marker(int id, bool found) {
             foreach (VuforiaMarker m in Engine.Objects.SelectMany(g => g.GetComponents<VuforiaMarker>()).Where(m => m.id == id))

@@ -32,6 +32,22 @@ namespace RoyalBall.Tests
         }
 
         [Fact]
+        public void FPSSetAndGlobalUI() {
+            Application.targetFrameRate = -1;
+            GlobalUI ui = null;
+            Scene(() => {
+                new GameObject("Frame Rate").AddComponent<FPSSet>();
+                ui = new GameObject("Global UI").AddComponent<GlobalUI>();
+                new GameObject("Back").transform.parent = ui.transform;
+            });
+            Assert.Equal(60, Application.targetFrameRate);
+            ui.OnExit();
+            Assert.Null(GameObject.Find("Global UI"));
+            ui.OnEnter();
+            Assert.NotNull(GameObject.Find("Global UI/Back"));
+        }
+
+        [Fact]
         public void OrganicCameraMovementRetargets() {
             UnityEngine.Random.seed = 7;
             OrganicCameraMovement drift = null;
