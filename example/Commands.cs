@@ -80,7 +80,10 @@ namespace RoyalBall
         public static void Look() {
             Console.WriteLine("--- screen (" + Application.loadedLevelName + ") ---");
             Console.WriteLine("cameras: " + string.Join(", ", Camera.allCameras.Select(c => c.name)));
-            foreach (GameObject g in Engine.Objects.Where(g => g.activeInHierarchy)) {
+            Console.WriteLine("audio: " + string.Join(", ", Engine.Objects.SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying).Select(a => a.clip.name)));
+            foreach (GameObject g in Engine.Objects.Where(g => g.activeInHierarchy && Drawn(g.transform))) {
+                UISlider slider = g.GetComponent<UISlider>();
+                if (slider != null) Console.WriteLine("slider " + g.name + ": " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture));
                 UIPopupPanel popup = g.GetComponent<UIPopupPanel>();
                 if (popup != null && popup.enabled && popup.isOpen) Console.WriteLine("popup: " + g.name);
                 UILabel label = g.GetComponent<UILabel>();
@@ -92,6 +95,15 @@ namespace RoyalBall
                 else if (button && g.collider != null && g.collider.enabled) Console.WriteLine("button " + g.name);
             }
             foreach (string s in GUI.shown) Console.WriteLine("gui " + s);
+        }
+
+        /// <summary>NGUI draws a widget only while its nearest panel is enabled.</summary>
+        static bool Drawn(Transform t) {
+            for (; t != null; t = t.parent) {
+                UIPanel panel = t.GetComponent<UIPanel>();
+                if (panel != null) return panel.enabled;
+            }
+            return true;
         }
     }
 }

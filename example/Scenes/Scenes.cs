@@ -29,6 +29,7 @@ namespace RoyalBall
                 case "Intro_PreLoop": return 4f;
                 case "DanceSongLoop": return 8f;
                 case "DanceSongOutro": return 4f;
+                case "CarriageCutscene": return 30f;
                 default: return 1f;
             }
         }
