@@ -19,6 +19,7 @@ namespace RoyalBall.Tests
         protected GameTest() {
             Environment.SetEnvironmentVariable("UNITY_DATA_PATH", dataPath);
             Engine.Reset();
+            ResetGameStatics();
             Scenes.RegisterAll();
             Console.SetOut(output);
         }
@@ -33,7 +34,13 @@ namespace RoyalBall.Tests
         protected void Start(string scene) { Engine.LoadScene(scene); }
 
         /// <summary>A new launch on the same data folder: the player forgets everything but the saved file.</summary>
-        protected void Restart(string scene) { Engine.Reset(); Start(scene); }
+        protected void Restart(string scene) { Engine.Reset(); ResetGameStatics(); Start(scene); }
+
+        /// <summary>The game's static fields start over, as in a new process (e.g. FlurryManager.firstRun, GameData.justLaunched).</summary>
+        static void ResetGameStatics() {
+            foreach (Type t in typeof(GameData).Assembly.GetTypes())
+                if (!t.ContainsGenericParameters) t.TypeInitializer?.Invoke(null, null);
+        }
 
         protected void Run(params string[] lines) { foreach (string line in lines) Assert.True(commands.Run(line), line); }
 
