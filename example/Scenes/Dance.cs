@@ -24,16 +24,16 @@ namespace RoyalBall
 
             Dance_GUIManager gui = game.guiManager = kit.Add<Dance_GUIManager>("Dance GUI");
             gui.textBox = Popup(kit, "Dance TextBox");
-            gui.encouragementPanel = Panel<Dance_EncouragementPanel>(kit, "Encouragement Panel");
+            gui.encouragementPanel = DancePanel<Dance_EncouragementPanel>(kit, "Encouragement Panel");
             gui.encouragementPanel.sprite = kit.Add<UISprite>("Encouragement Sprite", gui.encouragementPanel.transform);
             gui.encouragementPanel.sparkles = kit.Add<SparkleBurst>("Encouragement Sparkles", gui.encouragementPanel.transform);
-            gui.gameplayPromptsPanel = Panel<Dance_GameplayPromptsPanel>(kit, "Gameplay Prompts Panel");
+            gui.gameplayPromptsPanel = DancePanel<Dance_GameplayPromptsPanel>(kit, "Gameplay Prompts Panel");
             gui.gameplayPromptsPanel.directionSprite = kit.Add<UISprite>("Direction Arrow", gui.gameplayPromptsPanel.transform);
             gui.gameplayPromptsPanel.horizontalSlider = kit.Add<UISlider>("Horizontal Slider", gui.gameplayPromptsPanel.transform);
             gui.gameplayPromptsPanel.verticalSlider = kit.Add<UISlider>("Vertical Slider", gui.gameplayPromptsPanel.transform);
-            gui.photoButtonPanel = Panel<GenericPanel>(kit, "Photo Button Panel");
+            gui.photoButtonPanel = DancePanel<GenericPanel>(kit, "Photo Button Panel");
             gui.photoOpButton = Button(kit, "Photo Button", gui.photoButtonPanel.transform);
-            gui.replayButtonPanel = Panel<GenericPanel>(kit, "Replay Button Panel");
+            gui.replayButtonPanel = DancePanel<GenericPanel>(kit, "Replay Button Panel");
             gui.replayButton = Button(kit, "Replay Button", gui.replayButtonPanel.transform);
             gui.unlockedSparkles = kit.Add<SparkleBurst>("Unlocked Sparkles", gui.transform);
             kit.Size<SparkleBurst>("sparkles", 3);
@@ -44,7 +44,7 @@ namespace RoyalBall
             kit.Fill();
         }
 
-        static T Panel<T>(SceneKit kit, string name) where T : GenericPanel {
+        static T DancePanel<T>(SceneKit kit, string name) where T : GenericPanel {
             T panel = kit.Add<T>(name);
             panel.gameObject.AddComponent<UIPanel>();
             return panel;
