@@ -1,6 +1,9 @@
 // The tests' host: a clean data folder and player for each test, the example's scenes and commands.
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using RoyalBall;
 using UnityEngine;
 using Xunit;
@@ -36,10 +39,30 @@ namespace RoyalBall.Tests
         /// <summary>A new launch on the same data folder: the player forgets everything but the saved file.</summary>
         protected void Restart(string scene) { Engine.Reset(); ResetGameStatics(); Start(scene); }
 
+        /// <summary>The game's static fields as a new process starts with them, taken before any test runs the game.</summary>
+        static readonly (FieldInfo field, object value)[] launchStatics = typeof(GameData).Assembly.GetTypes()
+            .Where(t => !t.ContainsGenericParameters)
+            .Select(t => { RuntimeHelpers.RunClassConstructor(t.TypeHandle); return t; })
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(f => !f.IsLiteral && !f.IsInitOnly)
+            .Select(f => (f, Copy(f.GetValue(null)))).ToArray();
+
         /// <summary>The game's static fields start over, as in a new process (e.g. FlurryManager.firstRun, GameData.justLaunched).</summary>
-        static void ResetGameStatics() {
-            foreach (Type t in typeof(GameData).Assembly.GetTypes())
-                if (!t.ContainsGenericParameters) t.TypeInitializer?.Invoke(null, null);
+        static void ResetGameStatics() { foreach (var (field, value) in launchStatics) field.SetValue(null, Copy(value)); }
+
+        /// <summary>A copy of arrays and the game's own data objects; engine objects, delegates and values as they are.</summary>
+        static object Copy(object value) {
+            if (value is Array array) {
+                array = (Array)array.Clone();
+                for (int i = 0; i < array.Length; i++) array.SetValue(Copy(array.GetValue(i)), i);
+                return array;
+            }
+            if (value == null || value.GetType().Assembly != typeof(GameData).Assembly || value is Delegate || value is UnityEngine.Object || value.GetType().IsValueType) return value;
+            object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+            for (Type t = copy.GetType(); t != null && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    f.SetValue(copy, Copy(f.GetValue(copy)));
+            return copy;
         }
 
         protected void Run(params string[] lines) { foreach (string line in lines) Assert.True(commands.Run(line), line); }
