@@ -66,6 +66,7 @@ namespace RoyalBall.Tests
 
         [Fact]
         public void J15_DanceGame() {
+            UnityEngine.Random.seed = 1;
             Start("Dance");
             Run("wait 1.5");
             Assert.StartsWith("We made it to the Royal Ball.", Gui.textBox.text);
