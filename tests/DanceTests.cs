@@ -122,7 +122,7 @@ namespace RoyalBall.Tests
             Vector3 start = photo.cam.transform.position;
             Run("tap Zoom In Button", "wait 1");
             Assert.True(Vector3.Distance(photo.cam.transform.position, photo.startNode.position + photo.startNode.forward * photo.maxDistance) < Vector3.Distance(start, photo.startNode.position + photo.startNode.forward * photo.maxDistance));
-            Run("tap Snap Photo Button", "wait 10");
+            Run("tap Snap Button", "wait 10");
             byte[] png = File.ReadAllBytes(Path.Combine(dataPath, "RoyalBall_PhotoOp1.png"));
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4).ToArray());
             Assert.Equal(PhotoOpGUI.UIState.Share, photo.gui.currState);

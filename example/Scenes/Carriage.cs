@@ -76,12 +76,12 @@ namespace RoyalBall
 
             // The screens the carriage GUI switches between, built before it so they wake first.
             CarriageAugmentedGUI augmented = kit.Add<CarriageAugmentedGUI>("Carriage Augmented GUI");
-            augmented.backToCarriageButton = CarriageGeneric(kit, "AR Back Button", augmented.transform);
-            augmented.helpButton = CarriageGeneric(kit, "AR Help Button", augmented.transform);
+            augmented.backToCarriageButton = Generic(kit, "AR Back Button", augmented.transform);
+            augmented.helpButton = Generic(kit, "AR Help Button", augmented.transform);
             augmented.introPanel = Popup(kit, "AR Intro Panel");
             augmented.helpPanel = Popup(kit, "AR Help Panel");
             augmented.ARUnlockPrompt = Popup(kit, "AR Unlock Prompt");
-            PhotoOpGUI photoGui = CarriagePhotoView(kit, logic.photoOp = kit.Add<PhotoOpLogic>("Photo Op"), ar.ARCamera, qcar);
+            PhotoOpGUI photoGui = PhotoView(kit, logic.photoOp = kit.Add<PhotoOpLogic>("Photo Op"), ar.ARCamera, qcar, new Vector3(0, 1, -6), 1f, 0.25f);
 
             CarriageGUI gui = kit.Add<CarriageGUI>("Carriage GUI");
             logic.gui = gui;
@@ -113,36 +113,6 @@ namespace RoyalBall
             sequence.augmentation = ar.environment;
             logic.unlockedNotification = Popup(kit, "Unlock Popup");
             kit.Fill();
-        }
-
-        /// <summary>A generic button: its behaviour on an NGUI button with sprite and collider.</summary>
-        static GenericButton CarriageGeneric(SceneKit kit, string name, Transform parent) {
-            return Button(kit, name, parent).gameObject.AddComponent<GenericButton>();
-        }
-
-        /// <summary>The photo view through the given camera: logic, GUI and the share controller.</summary>
-        static PhotoOpGUI CarriagePhotoView(SceneKit kit, PhotoOpLogic photo, Camera cam, QCARBehaviour qcar) {
-            photo.cam = cam;
-            photo.qcar = qcar;
-            photo.maxDistance = 1f;
-            photo.zoomPercent = 0.25f;
-            photo.startPercent = 0.5f;
-            photo.lerpSpeed = 5f;
-            photo.startNode = kit.Object("Photo Start", photo.transform).transform;
-            photo.startNode.position = new Vector3(0, 1, -6);
-            photo.social = kit.Add<SocialShareController>("Social Share Controller");
-            PhotoOpGUI gui = kit.Add<PhotoOpGUI>("Photo Op GUI");
-            photo.gui = gui;
-            gui.backToDressButton = CarriageGeneric(kit, "Photo Back Button", gui.transform);
-            gui.zoomInButton = CarriageGeneric(kit, "Zoom In Button", gui.transform);
-            gui.zoomOutButton = CarriageGeneric(kit, "Zoom Out Button", gui.transform);
-            gui.snapPhotoButton = CarriageGeneric(kit, "Snap Button", gui.transform);
-            gui.shopAtJalvaviaButton = Button(kit, "Shop Button", gui.transform);
-            gui.sharePanel = kit.Object("Share Panel", gui.transform);
-            gui.shareEmailButton = Button(kit, "Email Button", gui.sharePanel.transform);
-            gui.sharePhotoCenterButton = Button(kit, "Photo Center Button", gui.sharePanel.transform);
-            gui.closeSharePanelButton = Button(kit, "Close Share Button", gui.sharePanel.transform);
-            return gui;
         }
     }
 }

@@ -38,8 +38,13 @@ namespace RoyalBall
             gui.unlockedSparkles = kit.Add<SparkleBurst>("Unlocked Sparkles", gui.transform);
             kit.Size<SparkleBurst>("sparkles", 3);
 
-            game.photoOpLogic = DancePhotoView(kit);
-            game.PhotoUI = game.photoOpLogic.gui;
+            game.photoOpLogic = kit.Add<PhotoOpLogic>("Photo Op");
+            QCARBehaviour qcar = kit.Add<QCARBehaviour>("AR Camera");
+            qcar.gameObject.AddComponent<Camera>().enabled = false;
+            qcar.enabled = false;
+            Camera photoCam = kit.Add<Camera>("Photo Camera");
+            photoCam.enabled = false;
+            game.PhotoUI = PhotoView(kit, game.photoOpLogic, photoCam, qcar, new Vector3(0, 1.5f, -3), 2f, 0.1f);
             game.invitationGUI = Invitation(kit, game.mainCamera).gui;
             kit.Fill();
         }
@@ -48,35 +53,6 @@ namespace RoyalBall
             T panel = kit.Add<T>(name);
             panel.gameObject.AddComponent<UIPanel>();
             return panel;
-        }
-
-        /// <summary>The photo view: logic with its own camera and AR camera, the GUI's controls (each button its own), and the share helper.</summary>
-        static PhotoOpLogic DancePhotoView(SceneKit kit) {
-            PhotoOpLogic logic = kit.Add<PhotoOpLogic>("Photo Op");
-            logic.cam = kit.Add<Camera>("Photo Camera");
-            logic.cam.enabled = false;
-            logic.qcar = kit.Add<QCARBehaviour>("AR Camera");
-            logic.qcar.gameObject.AddComponent<Camera>().enabled = false;
-            logic.qcar.enabled = false;
-            logic.startNode = kit.Object("Photo Start Node").transform;
-            logic.startNode.position = new Vector3(0, 1.5f, -3);
-            logic.maxDistance = 2f;
-            logic.startPercent = 0.5f;
-            logic.zoomPercent = 0.1f;
-            logic.lerpSpeed = 5f;
-            logic.social = kit.Add<SocialShareController>("Social Share Controller");
-            PhotoOpGUI gui = logic.gui = kit.Add<PhotoOpGUI>("Photo Op GUI");
-            gui.snapPhotoUIButtons = kit.Object("Photo Buttons", gui.transform);
-            gui.sharePanel = kit.Object("Share Panel", gui.transform);
-            gui.backToDressButton = Button(kit, "Photo Back Button", gui.transform).gameObject.AddComponent<GenericButton>();
-            gui.zoomInButton = Button(kit, "Zoom In Button", gui.snapPhotoUIButtons.transform).gameObject.AddComponent<GenericButton>();
-            gui.zoomOutButton = Button(kit, "Zoom Out Button", gui.snapPhotoUIButtons.transform).gameObject.AddComponent<GenericButton>();
-            gui.snapPhotoButton = Button(kit, "Snap Photo Button", gui.snapPhotoUIButtons.transform).gameObject.AddComponent<GenericButton>();
-            gui.shopAtJalvaviaButton = Button(kit, "Shop Button", gui.transform);
-            gui.shareEmailButton = Button(kit, "Email Button", gui.sharePanel.transform);
-            gui.sharePhotoCenterButton = Button(kit, "Photo Center Button", gui.sharePanel.transform);
-            gui.closeSharePanelButton = Button(kit, "Close Share Button", gui.sharePanel.transform);
-            return logic;
         }
     }
 }

@@ -127,29 +127,8 @@ namespace RoyalBall
             }
 
             // The mirror photo: its GUI (shared with DressUpGUI), logic, share controller and its own camera.
-            PhotoOpGUI photo = kit.Add<PhotoOpGUI>("Photo GUI", ui);
-            gui.PhotoUI = photo;
-            photo.backToDressButton = Generic(kit, "Photo Back Button", photo.transform);
-            photo.shopAtJalvaviaButton = Button(kit, "Shop Button", photo.transform);
-            photo.snapPhotoUIButtons = kit.Object("Photo Buttons", photo.transform);
-            photo.zoomInButton = Generic(kit, "Zoom In Button", photo.snapPhotoUIButtons.transform);
-            photo.zoomOutButton = Generic(kit, "Zoom Out Button", photo.snapPhotoUIButtons.transform);
-            photo.snapPhotoButton = Generic(kit, "Snap Button", photo.snapPhotoUIButtons.transform);
-            photo.sharePanel = kit.Object("Share Panel", photo.transform);
-            photo.shareEmailButton = Button(kit, "Email Button", photo.sharePanel.transform);
-            photo.sharePhotoCenterButton = Button(kit, "Photo Center Button", photo.sharePanel.transform);
-            photo.closeSharePanelButton = Button(kit, "Close Share Button", photo.sharePanel.transform);
             PhotoOpLogic photoLogic = kit.Add<PhotoOpLogic>("Photo Op Logic");
-            photoLogic.gui = photo;
-            photoLogic.qcar = qcar;
-            photoLogic.social = kit.Add<SocialShareController>("Social Share");
-            photoLogic.cam = kit.Add<Camera>("Mirror Camera");
-            photoLogic.startNode = kit.Object("Mirror Start").transform;
-            photoLogic.startNode.position = new Vector3(0, 1, -4);
-            photoLogic.maxDistance = 2f;
-            photoLogic.startPercent = 0.5f;
-            photoLogic.zoomPercent = 0.1f;
-            photoLogic.lerpSpeed = 5f;
+            gui.PhotoUI = PhotoView(kit, photoLogic, kit.Add<Camera>("Mirror Camera"), qcar, new Vector3(0, 1, -4), 2f, 0.1f, ui);
             logic.photoOpLogic = photoLogic;
 
             // The first-visit walkthrough and its two popups; the invitation map.
@@ -183,10 +162,6 @@ namespace RoyalBall
         }
 
         /// <summary>A GenericButton: an NGUI button with the game's button behaviour on it.</summary>
-        static GenericButton Generic(SceneKit kit, string name, Transform parent) {
-            return Button(kit, name, parent).gameObject.AddComponent<GenericButton>();
-        }
-
         static UIPopupPanel UiPopup(SceneKit kit, string name, Transform ui) {
             UIPopupPanel popup = Popup(kit, name);
             Under(popup.transform, ui);

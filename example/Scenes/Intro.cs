@@ -42,6 +42,35 @@ namespace RoyalBall
             return button;
         }
 
+        public static GenericButton Generic(SceneKit kit, string name, Transform parent) {
+            return Button(kit, name, parent).gameObject.AddComponent<GenericButton>();
+        }
+
+        /// <summary>The photo view through a camera: its logic, GUI (zoom, snap, back, shop and share buttons) and share controller.</summary>
+        public static PhotoOpGUI PhotoView(SceneKit kit, PhotoOpLogic logic, Camera cam, QCARBehaviour qcar, Vector3 start, float maxDistance, float zoomPercent, Transform parent = null) {
+            logic.cam = cam;
+            logic.qcar = qcar;
+            logic.startNode = kit.Object("Photo Start", logic.transform).transform;
+            logic.startNode.position = start;
+            logic.maxDistance = maxDistance;
+            logic.startPercent = 0.5f;
+            logic.zoomPercent = zoomPercent;
+            logic.lerpSpeed = 5f;
+            logic.social = kit.Add<SocialShareController>("Social Share Controller");
+            PhotoOpGUI gui = logic.gui = kit.Add<PhotoOpGUI>("Photo GUI", parent);
+            gui.backToDressButton = Generic(kit, "Photo Back Button", gui.transform);
+            gui.shopAtJalvaviaButton = Button(kit, "Shop Button", gui.transform);
+            gui.snapPhotoUIButtons = kit.Object("Photo Buttons", gui.transform);
+            gui.zoomInButton = Generic(kit, "Zoom In Button", gui.snapPhotoUIButtons.transform);
+            gui.zoomOutButton = Generic(kit, "Zoom Out Button", gui.snapPhotoUIButtons.transform);
+            gui.snapPhotoButton = Generic(kit, "Snap Button", gui.snapPhotoUIButtons.transform);
+            gui.sharePanel = kit.Object("Share Panel", gui.transform);
+            gui.shareEmailButton = Button(kit, "Email Button", gui.sharePanel.transform);
+            gui.sharePhotoCenterButton = Button(kit, "Photo Center Button", gui.sharePanel.transform);
+            gui.closeSharePanelButton = Button(kit, "Close Share Button", gui.sharePanel.transform);
+            return gui;
+        }
+
         public static T Popup<T>(SceneKit kit, string name) where T : UIPopupPanel {
             T popup = kit.Add<T>(name);
             popup.gameObject.AddComponent<UIPanel>();
