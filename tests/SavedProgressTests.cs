@@ -86,11 +86,10 @@ namespace RoyalBall.Tests
             Assert.Equal(new[] { true, true, true, false, true, true }, GameData.availableOutfits);
             Assert.Equal("True", PlayerPrefs.GetString("Unlockable_Outfit_6"));
             Assert.Equal("False", PlayerPrefs.GetString("Unlockable_Outfit_4"));
-            Assert.Contains("[Flurry] event: Content Unlocked: Tiara", Log);
-            Assert.Contains("[Flurry] event: Content Unlocked: Shoes", Log);
-            // An unknown name is -1, and ids below 1 have no item name.
+            Assert.Contains("[Flurry] event: Content Unlocked: PinkCinderella", Log);
+            Assert.Contains("[Flurry] event: Content Unlocked: Rapunzel", Log);
+            // An unknown name is -1, which names no outfit.
             Assert.Throws<IndexOutOfRangeException>(() => GameData.UnlockContent("Nobody"));
-            Assert.Throws<IndexOutOfRangeException>(() => GameData.UnlockContent(0));
             Assert.Contains("Name Nobody doesn't exist!", Log);
         }
 

@@ -399,10 +399,10 @@ public class GameData : MonoBehaviour
 
     public static void UnlockContent ( int id )
     {
-        // itemNames is read at id-1, so an id of 0 throws before anything is unlocked. Ids 2 to 4
-        // are the only ones that change availableOutfits, and 4 turns on both of the last two
-        // items.
-        FlurryManager.ContentUnlocked( OutfitConfiguration.itemNames[id-1] );
+        // The event names the outfit; an id outside dressNames throws before anything is unlocked.
+        // Ids 2 to 4 are the only ones that change availableOutfits, and 4 turns on both of the
+        // last two items.
+        FlurryManager.ContentUnlocked( OutfitConfiguration.dressNames[id] );
 
         switch( id )
         {
