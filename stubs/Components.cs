@@ -13,7 +13,6 @@ namespace UnityEngine
         public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f, depth;
         public bool orthographic;
         public int cullingMask = -1;
-        public Color backgroundColor = Color.black;
         float? aspect_;
         Matrix4x4? projection;
 
@@ -26,9 +25,7 @@ namespace UnityEngine
             }
             set { projection = value; }
         }
-        public void ResetProjectionMatrix() { projection = null; }
 
-        public static Camera main { get { return allCameras.FirstOrDefault(c => c.tag == "MainCamera") ?? allCameras.FirstOrDefault(); } }
         public static Camera[] allCameras {
             get { return Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).Where(c => c != null && c.enabled).ToArray(); }
         }
@@ -87,7 +84,6 @@ namespace UnityEngine
     public abstract class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         internal abstract float? Intersect(Ray ray);
     }
 
@@ -139,7 +135,6 @@ namespace UnityEngine
             pixels = Enumerable.Repeat(new Color(0.804f, 0.804f, 0.804f, 1f), width * height).ToArray();
         }
 
-        public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
@@ -212,7 +207,6 @@ namespace UnityEngine
         public Texture GetTexture(string property) { return textures.TryGetValue(property, out Texture t) ? t : null; }
         public void SetColor(string property, Color c) { colors[property] = c; }
         public Color GetColor(string property) { return colors.TryGetValue(property, out Color c) ? c : Color.white; }
-        internal override Object CloneShallow() { return new Material(this); }
     }
 
     /// <summary>Renderer: its material is instanced on first use, as Unity does; nothing is drawn.</summary>
@@ -221,7 +215,6 @@ namespace UnityEngine
         public bool enabled = true;
         Material[] shared = { new Material() };
         bool instanced;
-        public Material sharedMaterial { get { return shared.FirstOrDefault(); } set { shared = new[] { value }; instanced = false; } }
         public Material[] sharedMaterials { get { return shared; } set { shared = value; instanced = false; } }
         public Material material {
             get { Instance(); return shared.FirstOrDefault(); }
@@ -233,87 +226,63 @@ namespace UnityEngine
             instanced = true;
             shared = shared.Select(m => m == null ? null : new Material(m) { name = m.name + " (Instance)" }).ToArray();
         }
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
 
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-
     public class AnimationClip : Object
     {
         public float length = 1f;
-        public WrapMode wrapMode;
-        public AnimationClip() { name = "Clip"; }
         public AnimationClip(string name, float length) { this.name = name; this.length = length; }
     }
 
     public class AnimationState
     {
         public AnimationClip clip { get; internal set; }
-        public string name { get { return clip.name; } }
-        public float speed = 1f, time, weight = 1f;
+        public float speed = 1f, time;
         public bool enabled;
-        public WrapMode wrapMode;
         public float length { get { return clip.length; } }
         public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
     }
 
-    /// <summary>Legacy animation: clips play for their length; events come from the host.</summary>
-    public class Animation : Behaviour, IFrameUpdated, System.Collections.IEnumerable
+    /// <summary>Legacy animation: a clip plays once for its length; events come from the host.</summary>
+    public class Animation : Behaviour, IFrameUpdated
     {
         Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public AnimationClip clip;
-        public bool playAutomatically = true;
-        public WrapMode wrapMode;
 
         public AnimationState this[string name] { get { return State(name); } }
         AnimationState State(string name) {
             if (name == null) return null;
-            if (!states.TryGetValue(name, out AnimationState s)) {
-                AnimationClip c = clip != null && clip.name == name ? clip : new AnimationClip(name, 1f);
-                states[name] = s = new AnimationState { clip = c, wrapMode = c.wrapMode };
-            }
+            if (!states.TryGetValue(name, out AnimationState s))
+                states[name] = s = new AnimationState { clip = clip != null && clip.name == name ? clip : new AnimationClip(name, 1f) };
             return s;
         }
-        public void AddClip(AnimationClip c, string name) { states[name] = new AnimationState { clip = c, wrapMode = c.wrapMode }; }
-        public AnimationClip GetClip(string name) { return states.TryGetValue(name, out AnimationState s) ? s.clip : null; }
-        public int GetClipCount() { return states.Count; }
+        public void AddClip(AnimationClip c, string name) { states[name] = new AnimationState { clip = c }; }
 
         public bool Play() { return clip != null && Play(clip.name); }
-        public bool Play(PlayMode mode) { return Play(); }
-        public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
-        public bool Play(string name, PlayMode mode) {
+        public bool Play(string name) {
             foreach (AnimationState s in states.Values) s.enabled = false;
             AnimationState st = State(name);
             st.enabled = true; st.time = st.speed < 0 ? st.length : 0f;
             return true;
         }
-        public void CrossFade(string name) { Play(name); }
         public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0; } }
         public void Stop(string name) { if (states.TryGetValue(name, out AnimationState s)) { s.enabled = false; s.time = 0; } }
         public void Rewind() { foreach (AnimationState s in states.Values) s.time = 0; }
         public void Rewind(string name) { State(name).time = 0; }
-        public void Sample() { }
         public bool isPlaying { get { return states.Values.Any(s => s.enabled); } }
         public bool IsPlaying(string name) { return states.TryGetValue(name, out AnimationState s) && s.enabled; }
-        public System.Collections.IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
 
         void IFrameUpdated.FrameUpdate() {
             if (!enabled) return;
             foreach (AnimationState s in states.Values.Where(s => s.enabled)) {
                 s.time += Time.deltaTime * s.speed;
-                WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
-                bool ended = s.speed >= 0 ? s.time >= s.length : s.time <= 0;
-                if (!ended) continue;
-                if (mode == WrapMode.Loop || mode == WrapMode.PingPong) s.time = Mathf.Repeat(s.time, s.length);
-                else if (mode == WrapMode.ClampForever) s.time = Mathf.Clamp(s.time, 0, s.length);
-                else { s.enabled = false; s.time = 0; }
+                if (s.speed >= 0 ? s.time >= s.length : s.time <= 0) { s.enabled = false; s.time = 0; }
             }
         }
-        internal void CopyStatesFrom(Animation other) { states = other.states.ToDictionary(kv => kv.Key, kv => new AnimationState { clip = kv.Value.clip, wrapMode = kv.Value.wrapMode, speed = kv.Value.speed }); }
+        internal void CopyStatesFrom(Animation other) { states = other.states.ToDictionary(kv => kv.Key, kv => new AnimationState { clip = kv.Value.clip, speed = kv.Value.speed }); }
     }
 
     public class AudioClip : Object
@@ -326,7 +295,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour, IFrameUpdated
     {
         public AudioClip clip;
-        public bool loop, mute, playOnAwake = true;
+        public bool loop;
         public float volume = 1f, pitch = 1f;
         bool playing;
         public float time { get; set; }
@@ -336,8 +305,6 @@ namespace UnityEngine
         public void Play(ulong delay) { Play(); }
         public void Stop() { playing = false; time = 0; }
         public void Pause() { playing = false; }
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
 
         void IFrameUpdated.FrameUpdate() {
             if (!playing || !enabled || clip == null) return;

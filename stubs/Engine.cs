@@ -29,31 +29,10 @@ namespace UnityEngine
 
         public static void Destroy(Object o) { Destroy(o, 0f); }
         public static void Destroy(Object o, float t) { if (o) Engine.ScheduleDestroy(o, Time.time + t); }
-        public static void DestroyImmediate(Object o) { if (o) Engine.DestroyNow(o); }
-        public static void DontDestroyOnLoad(Object o) {
-            GameObject go = o as GameObject ?? (o as Component)?.gameObject;
-            if (go) go.transform.root.gameObject.keepOnLoad = true;
-        }
-        public static Object Instantiate(Object original) { return Engine.Clone(original); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-            Object clone = Engine.Clone(original);
-            Transform t = (clone as GameObject)?.transform ?? (clone as Component)?.transform;
-            if (t) { t.position = position; t.rotation = rotation; }
-            return clone;
-        }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
-        public static Object[] FindObjectsOfType(Type type) {
-            return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-                .Where(c => type.IsInstanceOfType(c)).Cast<Object>().ToArray();
-        }
-        internal virtual Object CloneShallow() { return (Object)MemberwiseClone(); }
+        public static Object Instantiate(Object original) { return Engine.Clone((GameObject)original); }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
-    }
+    public class ScriptableObject : Object { }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
     public enum Space { World, Self }
@@ -61,20 +40,18 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf_ = true, keepOnLoad;
+        internal bool activeSelf_ = true;
         public int layer;
-        public string tag = "Untagged";
         public Transform transform { get; private set; }
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] types) : this(name, true) { foreach (Type t in types) AddComponent(t); }
-        GameObject(string name, bool register) {
+        public GameObject(string name, params Type[] types) {
             this.name = name;
             transform = new Transform();
             transform.gameObject = this;
             components.Add(transform);
             Engine.Register(this);
+            foreach (Type t in types) AddComponent(t);
         }
 
         public bool activeSelf { get { return activeSelf_; } }
@@ -93,13 +70,11 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(string typeName) { return AddComponent(Engine.FindType(typeName)); }
         public Component AddComponent(Type type) {
             if (type == typeof(Collider)) type = typeof(BoxCollider);
             if (type == typeof(Renderer)) type = typeof(MeshRenderer);
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type need in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (need != null && GetComponent(need) == null) AddComponent(need);
+                if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
@@ -109,9 +84,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : class { return GetComponent(typeof(T)) as T; }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
-        public Component GetComponent(string typeName) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == typeName); }
-        public T GetComponentInChildren<T>() where T : class { return GetComponentInChildren(typeof(T)) as T; }
-        public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault(); }
+        public T GetComponentInChildren<T>() where T : class { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>() where T : class { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) {
@@ -120,7 +93,6 @@ namespace UnityEngine
         }
         public T[] GetComponents<T>() where T : class { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 
-        public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
         public void SendMessage(string method, object value, SendMessageOptions options) {
@@ -129,10 +101,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb && !c.destroyed) received |= Engine.Call(mb, method, value, true);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
-        }
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-            foreach (Transform t in transform.SelfAndDescendants().ToArray())
-                if (t.gameObject.activeInHierarchy) t.gameObject.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
         }
 
         public static GameObject Find(string name) {
@@ -161,21 +129,14 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } internal set { go = value; } }
         public Transform transform { get { return go?.transform; } }
         public override string name { get { return go?.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
 
         public T GetComponent<T>() where T : class { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public Component GetComponent(string typeName) { return go.GetComponent(typeName); }
         public T GetComponentInChildren<T>() where T : class { return go.GetComponentInChildren<T>(); }
-        public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
         public T[] GetComponentsInChildren<T>() where T : class { return go.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return go.GetComponentsInChildren<T>(includeInactive); }
         public T[] GetComponents<T>() where T : class { return go.GetComponents<T>(); }
-        public void SendMessage(string method) { go.SendMessage(method); }
         public void SendMessage(string method, object value) { go.SendMessage(method, value); }
-        public void SendMessage(string method, object value, SendMessageOptions options) { go.SendMessage(method, value, options); }
-        public void SendMessage(string method, SendMessageOptions options) { go.SendMessage(method, options); }
-        public void BroadcastMessage(string method, object value = null) { go.BroadcastMessage(method, value); }
 
         public Animation animation { get { return go.animation; } }
         public AudioSource audio { get { return go.audio; } }
@@ -196,24 +157,19 @@ namespace UnityEngine
         internal bool isActiveAndEnabled { get { return enabled_ && !destroyed && gameObject.activeInHierarchy; } }
     }
 
-    public class Rigidbody : Component { public bool isKinematic; public bool useGravity; public bool freezeRotation; }
+    public class Rigidbody : Component { public bool freezeRotation; }
 
     // Marker types a coroutine can yield.
     public class YieldInstruction { }
     public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
     public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
-    public class AsyncOperation : YieldInstruction {
-        public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
         internal string methodName;
-        internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal bool done;
         internal object waitingOn;
         internal float resumeAt;
@@ -237,19 +193,15 @@ namespace UnityEngine
         }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) Engine.StopRoutine(c); }
 
-        public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.PendingInvoke { target = this, method = methodName, at = Time.time + time, repeat = -1 }); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.invokes.Add(new Engine.PendingInvoke { target = this, method = methodName, at = Time.time + time, repeat = repeatRate }); }
+        public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.PendingInvoke { target = this, method = methodName, at = Time.time + time }); }
         public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == (object)this); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.target == (object)this && i.method == methodName); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.target == (object)this && i.method == methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     /// <summary>The player loop: the host registers scenes, loads one and steps frames.</summary>
     public static class Engine
     {
-        internal class PendingInvoke { public MonoBehaviour target; public string method; public float at; public float repeat; }
+        internal class PendingInvoke { public MonoBehaviour target; public string method; public float at; }
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
@@ -257,7 +209,6 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string), MethodInfo[]> methodCache = new Dictionary<(Type, string), MethodInfo[]>();
         static string levelToLoad;
-        static AsyncOperation levelOperation;
         internal static bool building;
         public static int frameCount { get; private set; }
         /// <summary>Exceptions the game threw in its callbacks (Unity logs them and goes on).</summary>
@@ -270,7 +221,7 @@ namespace UnityEngine
         public static void Reset() {
             foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
             objects.Clear(); invokes.Clear(); pendingDestroys.Clear(); exceptions.Clear();
-            levelToLoad = null; levelOperation = null; frameCount = 0;
+            levelToLoad = null; frameCount = 0;
             Time.Reset(); Input.Reset(); PlayerPrefs.Unload(); QualitySettings.Reset(); GUI.Reset(); Application.loadedLevelName = "";
             Screen.SetResolution(1024, 768, true);
         }
@@ -278,7 +229,7 @@ namespace UnityEngine
         /// <summary>Loads a scene at once: destroys the current one and builds the registered scene.</summary>
         public static void LoadScene(string name) {
             if (!scenes.TryGetValue(name, out Action builder)) { Debug.LogError("Level '" + name + "' couldn't be loaded"); return; }
-            foreach (GameObject g in objects.ToArray()) if (!g.keepOnLoad && g.transform.parent == null && !g.destroyed) DestroyNow(g);
+            foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null && !g.destroyed) DestroyNow(g);
             Application.loadedLevelName = name;
             int first = objects.Count;
             building = true;
@@ -304,21 +255,20 @@ namespace UnityEngine
                 if (b is MonoBehaviour mb && mb.started && mb.isActiveAndEnabled) Call(mb, "OnGUI", null, false);
             GUI.EndFrame();
             foreach (PendingInvoke i in invokes.Where(i => i.at <= Time.time + 1e-4f).ToArray()) {
-                if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
+                invokes.Remove(i);
                 if (i.target && i.target.isActiveAndEnabled) Call(i.target, i.method, null, false, true);
             }
             RunCoroutines(true);
             foreach (var d in pendingDestroys.Where(d => d.at <= Time.time + 1e-4f).ToArray()) { pendingDestroys.Remove(d); DestroyNow(d.obj); }
             Input.EndFrame();
             if (levelToLoad != null) {
-                string name = levelToLoad; AsyncOperation op = levelOperation;
-                levelToLoad = null; levelOperation = null;
+                string name = levelToLoad;
+                levelToLoad = null;
                 LoadScene(name);
-                if (op != null) op.isDone = true;
             }
         }
 
-        internal static void RequestLevel(string name, AsyncOperation op) { levelToLoad = name; levelOperation = op; }
+        internal static void RequestLevel(string name) { levelToLoad = name; }
 
         static Behaviour[] AllBehaviours() {
             return objects.ToArray().SelectMany(g => g.components.ToArray()).OfType<Behaviour>().ToArray();
@@ -447,8 +397,7 @@ namespace UnityEngine
         // ---- coroutines ----
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name) {
-            var co = new Coroutine { owner = owner, methodName = name };
-            co.stack.Push(routine);
+            var co = new Coroutine { owner = owner, methodName = name, routine = routine };
             owner.coroutines.Add(co);
             Advance(co);
             return co;
@@ -464,8 +413,6 @@ namespace UnityEngine
                 if (co.waitingOn is WaitForEndOfFrame) ready = endOfFrame;
                 else if (endOfFrame) ready = false;
                 else if (co.waitingOn is WaitForSeconds) ready = Time.time + 1e-4f >= co.resumeAt;
-                else if (co.waitingOn is Coroutine inner) ready = inner.done;
-                else if (co.waitingOn is AsyncOperation op) ready = op.isDone;
                 else ready = co.lastFrame < frameCount;
                 if (ready) Advance(co);
             }
@@ -473,33 +420,18 @@ namespace UnityEngine
 
         static void Advance(Coroutine co) {
             co.lastFrame = frameCount;
-            while (!co.done) {
-                IEnumerator top = co.stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Report(e); StopRoutine(co); return; }
-                if (co.done) return;
-                if (!more) {
-                    co.stack.Pop();
-                    if (co.stack.Count == 0) { StopRoutine(co); return; }
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-                co.waitingOn = y;
-                if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
-                return;
-            }
+            bool more;
+            try { more = co.routine.MoveNext(); }
+            catch (Exception e) { Report(e); StopRoutine(co); return; }
+            if (co.done) return;
+            if (!more) { StopRoutine(co); return; }
+            co.waitingOn = co.routine.Current;
+            if (co.waitingOn is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
         }
 
         // ---- cloning ----
 
-        internal static Object Clone(Object original) {
-            if (original is Component comp) {
-                GameObject go = (GameObject)Clone(comp.gameObject);
-                return go.components[comp.gameObject.components.IndexOf(comp)];
-            }
-            if (!(original is GameObject src)) return original.CloneShallow();
+        internal static GameObject Clone(GameObject src) {
             bool wasBuilding = building;
             building = true;
             var map = new Dictionary<Object, Object>();
@@ -515,7 +447,7 @@ namespace UnityEngine
         }
 
         static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map) {
-            var go = new GameObject(src.name) { layer = src.layer, tag = src.tag };
+            var go = new GameObject(src.name) { layer = src.layer };
             go.activeSelf_ = src.activeSelf_;
             map[src] = go; map[src.transform] = go.transform;
             go.transform.SetLocal(src.transform.localPosition, src.transform.localRotation, src.transform.localScale);

@@ -41,8 +41,6 @@ namespace UnityEngine
         public static void EndArea() { }
         public static void BeginHorizontal(params GUILayoutOption[] options) { }
         public static void EndHorizontal() { }
-        public static void BeginVertical(params GUILayoutOption[] options) { }
-        public static void EndVertical() { }
         public static void FlexibleSpace() { }
         public static void Space(float pixels) { }
         public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }

@@ -49,13 +49,12 @@ public class UIFont : MonoBehaviour
     public UIFont replacement;
 }
 
-/// <summary>Flip-book on the sprite beside it: sets spriteName to namePrefix + frame index, framesPerSecond frames a second.
+/// <summary>Flip-book on the sprite beside it: sets spriteName to the frame index, framesPerSecond frames a second.
 /// It plays from the start; a looping one wraps around, another stops at its last frame (first frame when reversed).</summary>
 [RequireComponent(typeof(UISprite))]
 public class UISpriteAnimation : MonoBehaviour
 {
     public int framesPerSecond = 30;
-    public string namePrefix = "";
     public bool loop = true;
     /// <summary>Number of frames (there is no atlas to list them from).</summary>
     public int frameCount = 10;
@@ -78,7 +77,7 @@ public class UISpriteAnimation : MonoBehaviour
     void Show(int index) {
         frame = index;
         UISprite sprite = GetComponent<UISprite>();
-        if (sprite != null) sprite.spriteName = namePrefix + frame;
+        if (sprite != null) sprite.spriteName = frame.ToString();
     }
 
     void Update() {
@@ -106,7 +105,7 @@ public class UIEventListener : MonoBehaviour
     }
 }
 
-/// <summary>Fades the color of the first widget at or under its object (or its renderer's material) to a target, then disables itself.</summary>
+/// <summary>Fades the color of the first widget at or under its object to a target, then disables itself.</summary>
 public class TweenColor : MonoBehaviour
 {
     public Color from = Color.white, to = Color.white;
@@ -114,18 +113,7 @@ public class TweenColor : MonoBehaviour
     float factor;
     UIWidget widget;
 
-    public Color color {
-        get {
-            UIWidget w = Widget();
-            if (w != null) return w.color;
-            return renderer != null ? renderer.material.color : Color.white;
-        }
-        set {
-            UIWidget w = Widget();
-            if (w != null) w.color = value;
-            else if (renderer != null) renderer.material.color = value;
-        }
-    }
+    public Color color { get { return Widget().color; } set { Widget().color = value; } }
 
     UIWidget Widget() { return widget ? widget : (widget = gameObject.GetComponentsInChildren<UIWidget>(true).FirstOrDefault()); }
 

@@ -18,7 +18,6 @@ public class TrackableBehaviour : MonoBehaviour
 
     // Handlers implement the game's ITrackableEventHandler, which this assembly cannot name.
     readonly List<object> handlers = new List<object>();
-    public string TrackableName = "Marker";
     public Status CurrentStatus { get; private set; } = Status.UNKNOWN;
 
     public void RegisterTrackableEventHandler(object handler) { if (!handlers.Contains(handler)) handlers.Add(handler); }
@@ -35,7 +34,4 @@ public class TrackableBehaviour : MonoBehaviour
     }
 }
 
-public class VirtualButtonBehaviour : MonoBehaviour
-{
-    public string VirtualButtonName = "Button";
-}
+public class VirtualButtonBehaviour : MonoBehaviour { }

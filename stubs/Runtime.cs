@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float deltaTime { get { return Frame * timeScale; } }
         public static float realtimeSinceStartup { get; private set; }
         public static float timeScale = 1f;
-        public static int frameCount { get { return Engine.frameCount; } }
         internal static void Advance() { time += deltaTime; realtimeSinceStartup += Frame; }
         internal static void Reset() { time = 0; realtimeSinceStartup = 0; timeScale = 1f; }
     }
@@ -36,10 +35,9 @@ namespace UnityEngine
                 return path;
             }
         }
-        public static void LoadLevel(string name) { Engine.RequestLevel(name, null); }
-        public static AsyncOperation LoadLevelAsync(string name) { var op = new AsyncOperation(); Engine.RequestLevel(name, op); return op; }
+        public static void LoadLevel(string name) { Engine.RequestLevel(name); }
+        public static AsyncOperation LoadLevelAsync(string name) { Engine.RequestLevel(name); return new AsyncOperation(); }
         public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
-        public static void Quit() { Console.WriteLine("Application.Quit"); }
     }
 
     /// <summary>Strings and ints kept in memory and in a text file in persistentDataPath.</summary>
@@ -60,7 +58,6 @@ namespace UnityEngine
                         if (p.Length < 3) continue;
                         string key = Unescape(p[1]), v = Unescape(p[2]);
                         if (p[0] == "int" && int.TryParse(v, out int i)) values[key] = i;
-                        else if (p[0] == "float" && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f)) values[key] = f;
                         else values[key] = v;
                     }
                 return values;
@@ -69,7 +66,7 @@ namespace UnityEngine
         static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n"); }
         static string Unescape(string s) { return s.Replace("\\n", "\n").Replace("\\t", "\t").Replace("\\\\", "\\"); }
         static void Write() {
-            File.WriteAllLines(FilePath, Values.Select(kv => (kv.Value is int ? "int" : kv.Value is float ? "float" : "string") + "\t" + Escape(kv.Key) + "\t" +
+            File.WriteAllLines(FilePath, Values.Select(kv => (kv.Value is int ? "int" : "string") + "\t" + Escape(kv.Key) + "\t" +
                 Escape(Convert.ToString(kv.Value, System.Globalization.CultureInfo.InvariantCulture))));
         }
         static void Set(string key, object value) { Values[key] = value; Write(); }
@@ -78,12 +75,8 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
         public static void SetString(string key, string value) { Set(key, value); }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); Write(); }
         public static void DeleteAll() { Values.Clear(); Write(); }
         public static void Save() { Write(); }
         internal static void Unload() { values = null; loadedFrom = null; }
@@ -95,7 +88,6 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
@@ -104,7 +96,6 @@ namespace UnityEngine
     {
         public bool enabled;
         public float magneticHeading { get; set; }
-        public float trueHeading { get { return magneticHeading; } }
     }
 
     public class Gyroscope
@@ -121,8 +112,6 @@ namespace UnityEngine
         static Touch[] touches_ = new Touch[0];
 
         public static Touch[] touches { get { return touches_; } }
-        public static int touchCount { get { return touches_.Length; } }
-        public static Touch GetTouch(int i) { return touches_[i]; }
         public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
@@ -206,9 +195,6 @@ namespace UnityEngine
         public static void LogWarning(object message) { Console.WriteLine("WARNING: " + message); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("ERROR: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawRay(Vector3 a, Vector3 d) { }
     }
 
     /// <summary>Editor drawing: nothing is drawn here.</summary>
@@ -216,20 +202,17 @@ namespace UnityEngine
     {
         public static Color color { get; set; }
         public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    [AttributeUsage(AttributeTargets.Class)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type t) { m_Type0 = t; }
-        public RequireComponent(Type t0, Type t1) { m_Type0 = t0; m_Type1 = t1; }
-        public RequireComponent(Type t0, Type t1, Type t2) { m_Type0 = t0; m_Type1 = t1; m_Type2 = t2; }
     }
 
     public enum KeyCode

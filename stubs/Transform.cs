@@ -47,8 +47,6 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint(p); }
         public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint(p); }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
@@ -57,7 +55,6 @@ namespace UnityEngine
             if (relativeTo == Space.Self) localRotation_ = localRotation_ * q;
             else rotation = q * rotation;
         }
-        public void Translate(Vector3 v) { position = position + rotation * v; }
 
         /// <summary>Setting the parent keeps the world position, rotation and scale, as in Unity.</summary>
         public Transform parent {
@@ -80,7 +77,6 @@ namespace UnityEngine
         internal void SetLocal(Vector3 pos, Quaternion rot, Vector3 scale) { localPosition_ = pos; localRotation_ = rot; localScale_ = scale; }
 
         public Transform root { get { return parent_ == null ? this : parent_.root; } }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public Transform Find(string path) {
             Transform t = this;
@@ -90,8 +86,7 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string name) { return Find(name); }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parent_) if (t == p) return true; return false; }
+
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         internal IEnumerable<Transform> SelfAndDescendants() {

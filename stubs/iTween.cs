@@ -9,14 +9,8 @@ using UnityEngine;
 /// when done it sets the exact target, sends oncomplete and destroys itself.</summary>
 public class iTween : MonoBehaviour
 {
-    public enum EaseType {
-        easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-        easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint,
-        easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo,
-        easeInCirc, easeOutCirc, easeInOutCirc, linear, spring,
-        easeInBounce, easeOutBounce, easeInOutBounce, easeInBack, easeOutBack, easeInOutBack,
-        easeInElastic, easeOutElastic, easeInOutElastic, punch
-    }
+    /// <summary>The easing curves the game asks for.</summary>
+    public enum EaseType { linear, easeInCubic, easeOutCubic, easeOutExpo, easeInOutExpo, easeInBack, easeOutBack }
 
     enum Kind { Move, Scale, PunchRotation }
 
@@ -29,7 +23,6 @@ public class iTween : MonoBehaviour
     EaseType easeType = EaseType.easeOutExpo;
 
     public static Hashtable Hash(params object[] args) {
-        if (args.Length % 2 != 0) { Debug.LogError("Tween Error: Hash requires an even number of arguments!"); return null; }
         var table = new Hashtable(args.Length / 2);
         for (int i = 0; i < args.Length; i += 2) table[args[i]] = args[i + 1];
         return table;
@@ -53,9 +46,7 @@ public class iTween : MonoBehaviour
         if (tween.args["time"] != null) tween.time = Convert.ToSingle(tween.args["time"]);
         if (tween.args["delay"] != null) tween.delay = Convert.ToSingle(tween.args["delay"]);
         if (tween.args["islocal"] != null) tween.isLocal = Convert.ToBoolean(tween.args["islocal"]);
-        object ease = tween.args["easetype"];
-        if (ease is EaseType et) tween.easeType = et;
-        else if (ease is string name && Enum.TryParse(name, true, out EaseType parsed)) tween.easeType = parsed;
+        if (tween.args["easetype"] is EaseType ease) tween.easeType = ease;
     }
 
     void Dispose() {
@@ -88,13 +79,11 @@ public class iTween : MonoBehaviour
         switch (kind) {
             case Kind.Move:
                 from = isLocal ? transform.localPosition : transform.position;
-                object p = args["position"];
-                to = p is Transform pt ? (isLocal ? pt.localPosition : pt.position) : p is Vector3 pv ? pv : from;
+                to = args["position"] is Vector3 p ? p : from;
                 break;
             case Kind.Scale:
                 from = transform.localScale;
-                object s = args["scale"];
-                to = s is Transform st ? st.localScale : s is Vector3 sv ? sv : from;
+                to = args["scale"] is Vector3 scale ? scale : from;
                 break;
             case Kind.PunchRotation:
                 rotationFrom = transform.localRotation;
@@ -134,39 +123,12 @@ public class iTween : MonoBehaviour
         if (t >= 1f) return 1f;
         const float back = 1.70158f;
         switch (type) {
-            case EaseType.linear: return t;
-            case EaseType.easeInQuad: return t * t;
-            case EaseType.easeOutQuad: return 1f - (1f - t) * (1f - t);
-            case EaseType.easeInOutQuad: return InOut(t, x => x * x);
             case EaseType.easeInCubic: return t * t * t;
             case EaseType.easeOutCubic: return Out(t, x => x * x * x);
-            case EaseType.easeInOutCubic: return InOut(t, x => x * x * x);
-            case EaseType.easeInQuart: return Mathf.Pow(t, 4f);
-            case EaseType.easeOutQuart: return Out(t, x => Mathf.Pow(x, 4f));
-            case EaseType.easeInOutQuart: return InOut(t, x => Mathf.Pow(x, 4f));
-            case EaseType.easeInQuint: return Mathf.Pow(t, 5f);
-            case EaseType.easeOutQuint: return Out(t, x => Mathf.Pow(x, 5f));
-            case EaseType.easeInOutQuint: return InOut(t, x => Mathf.Pow(x, 5f));
-            case EaseType.easeInSine: return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-            case EaseType.easeOutSine: return Mathf.Sin(t * Mathf.PI / 2f);
-            case EaseType.easeInOutSine: return (1f - Mathf.Cos(t * Mathf.PI)) / 2f;
-            case EaseType.easeInExpo: return Mathf.Pow(2f, 10f * (t - 1f));
             case EaseType.easeOutExpo: return 1f - Mathf.Pow(2f, -10f * t);
             case EaseType.easeInOutExpo: return InOut(t, x => Mathf.Pow(2f, 10f * (x - 1f)));
-            case EaseType.easeInCirc: return 1f - Mathf.Sqrt(1f - t * t);
-            case EaseType.easeOutCirc: return Out(t, x => 1f - Mathf.Sqrt(1f - x * x));
-            case EaseType.easeInOutCirc: return InOut(t, x => 1f - Mathf.Sqrt(1f - x * x));
-            case EaseType.spring: return 1f - Mathf.Cos(t * Mathf.PI * 4.5f) * (float)Math.Exp(-6f * t);
-            case EaseType.easeInBounce: return 1f - Bounce(1f - t);
-            case EaseType.easeOutBounce: return Bounce(t);
-            case EaseType.easeInOutBounce: return t < 0.5f ? (1f - Bounce(1f - 2f * t)) / 2f : (1f + Bounce(2f * t - 1f)) / 2f;
             case EaseType.easeInBack: return t * t * ((back + 1f) * t - back);
             case EaseType.easeOutBack: return Out(t, x => x * x * ((back + 1f) * x - back));
-            case EaseType.easeInOutBack: return InOut(t, x => x * x * ((back * 1.525f + 1f) * x - back * 1.525f));
-            case EaseType.easeInElastic: return -Mathf.Pow(2f, 10f * (t - 1f)) * Mathf.Sin((t - 1.075f) * 2f * Mathf.PI / 0.3f);
-            case EaseType.easeOutElastic: return Mathf.Pow(2f, -10f * t) * Mathf.Sin((t - 0.075f) * 2f * Mathf.PI / 0.3f) + 1f;
-            case EaseType.easeInOutElastic: return InOut(t, x => -Mathf.Pow(2f, 10f * (x - 1f)) * Mathf.Sin((x - 1.1125f) * 2f * Mathf.PI / 0.45f));
-            case EaseType.punch: return Punch(t);
             default: return t;
         }
     }
@@ -175,12 +137,4 @@ public class iTween : MonoBehaviour
     static float Out(float t, Func<float, float> easeIn) { return 1f - easeIn(1f - t); }
     /// <summary>Ease-in over the first half, its ease-out over the second.</summary>
     static float InOut(float t, Func<float, float> easeIn) { return t < 0.5f ? easeIn(2f * t) / 2f : 1f - easeIn(2f - 2f * t) / 2f; }
-
-    static float Bounce(float t) {
-        if (t < 1f / 2.75f) return 7.5625f * t * t;
-        if (t < 2f / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + 0.75f; }
-        if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
-        t -= 2.625f / 2.75f;
-        return 7.5625f * t * t + 0.984375f;
-    }
 }
