@@ -59,7 +59,7 @@ namespace RoyalBall
             Camera cam = go.collider != null && !widget ? Camera.allCameras.FirstOrDefault(c => Sees(c, go)) : null;
             if (cam != null) {
                 Vector3 s = cam.WorldToScreenPoint(go.transform.position);
-                Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Began, position = new Vector2(s.x, s.y), tapCount = 1 });
+                Input.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(s.x, s.y) });
             }
             else go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         }

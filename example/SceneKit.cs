@@ -85,7 +85,6 @@ namespace RoyalBall
                 return Object(name, owner.transform).AddComponent(type);
             }
             if (type == typeof(AudioClip)) return new AudioClip(name, 1f);
-            if (type == typeof(AnimationClip)) return new AnimationClip(name, 1f);
             if (typeof(UnityEngine.Object).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null) {
                 var asset = (UnityEngine.Object)Activator.CreateInstance(type);
                 asset.name = name;

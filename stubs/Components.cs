@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f, depth;
+        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f;
         public bool orthographic;
         public int cullingMask = -1;
         float? aspect_;
@@ -56,15 +56,10 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Transform transform { get { return collider?.transform; } }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, Mathf.Infinity, -1); }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray, out hit, distance, -1); }
         /// <summary>Nearest enabled collider of an active object in the layer mask along the ray.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) {
             hit = default(RaycastHit);
@@ -74,7 +69,7 @@ namespace UnityEngine
                 foreach (Collider c in g.GetComponents<Collider>()) {
                     if (!c.enabled) continue;
                     float? d = c.Intersect(ray);
-                    if (d.HasValue && d.Value <= best) { best = d.Value; found = true; hit = new RaycastHit { collider = c, distance = d.Value, point = ray.GetPoint(d.Value) }; }
+                    if (d.HasValue && d.Value <= best) { best = d.Value; found = true; hit = new RaycastHit { collider = c }; }
                 }
             }
             return found;
@@ -184,20 +179,14 @@ namespace UnityEngine
         }
     }
 
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
-
     public class Material : Object
     {
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        public Shader shader;
 
         public Material() { name = "Material"; }
         public Material(Material source) {
-            name = source.name; shader = source.shader;
+            name = source.name;
             textures = new Dictionary<string, Texture>(source.textures);
             colors = new Dictionary<string, Color>(source.colors);
         }
