@@ -56,6 +56,7 @@ namespace RoyalBall
             GameObject go = Named(name);
             if (go == null) return;
             bool widget = go.GetComponent<UIWidget>() != null || go.GetComponent<UIButton>() != null || go.GetComponent<UIEventListener>() != null;
+            if (widget && (go.collider == null || !go.collider.enabled)) { Console.WriteLine("no touchable object named " + name); return; }
             Camera cam = go.collider != null && !widget ? Camera.allCameras.FirstOrDefault(c => Sees(c, go)) : null;
             if (cam != null) {
                 Vector3 s = cam.WorldToScreenPoint(go.transform.position);

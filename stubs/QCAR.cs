@@ -23,6 +23,9 @@ public class TrackableBehaviour : MonoBehaviour
     public void RegisterTrackableEventHandler(object handler) { if (!handlers.Contains(handler)) handlers.Add(handler); }
     public bool UnregisterTrackableEventHandler(object handler) { return handlers.Remove(handler); }
 
+    /// <summary>A disabled trackable is not tracked: the next report after it is enabled again is a change.</summary>
+    void OnDisable() { CurrentStatus = Status.NOT_FOUND; }
+
     /// <summary>Host side: the tracker's new status for this trackable, reported while enabled and not bypassed.</summary>
     public void OnTrackerUpdate(Status newStatus) {
         if (!enabled || !gameObject.activeInHierarchy || QCARManager.bypass) return;

@@ -94,6 +94,8 @@ namespace RoyalBall.Tests
             Assert.Equal(CarriageGUI.UIState.Carriage, gui.currState);
             Assert.Equal(new[] { "Scene Camera" }, Camera.allCameras.Select(c => c.name));
             Assert.True(Shown("Shop") && Shown("Bird") && Shown("Body 3") && Shown("Window Sheen 3"));
+            Run("tap Augment Button", "wait 1", "tap AR Intro Panel/Close Button", "wait 1.5", "marker 0 found", "wait 1.5");
+            Assert.True(Shown("AR Environment") && Shown("AR Bird"));
         }
 
         [Fact]

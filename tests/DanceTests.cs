@@ -113,7 +113,8 @@ namespace RoyalBall.Tests
         public void J16_DancePhoto() {
             FinishedBefore();
             Start("Dance");
-            Run("wait 1.5");
+            Run("wait 1.5", "tap Photo Button", "wait 2.5");
+            Assert.True(Game.mainCamera.enabled);
             TimeOutWholeGame("tap Dance TextBox/Close Button");
             Run("tap Dance TextBox/Close Button", "wait 1", "tap Dance TextBox/Close Button", "wait 1", "tap Photo Button", "wait 2.5");
             PhotoOpLogic photo = Find<PhotoOpLogic>();
