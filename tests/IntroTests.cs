@@ -9,14 +9,6 @@ namespace RoyalBall.Tests
     {
         static UIPopupPanel Box(int n) { return GameObject.Find("INTRO - TextBox " + n + " Container").GetComponent<UIPopupPanel>(); }
 
-        /// <summary>Plays the intro to the open map; on a new save the dress-up reveal runs and its popup is closed.</summary>
-        void ToMap() {
-            Start("Intro");
-            Run("wait 0.5", "tap Skip Intro Button", "wait 4.5");
-            Assert.True(Find<InvitationGUI>().textBox.isOpen);
-            Run("tap Invitation TextBox/Close Button", "wait 9");
-        }
-
         [Fact]
         public void J1_IntroStory() {
             Start("Intro");
@@ -61,14 +53,22 @@ namespace RoyalBall.Tests
             Run("tap Skip Intro Button", "wait 2");
             Assert.DoesNotContain("I was called", Log);
             Assert.DoesNotContain("Opening invitation!", Log);
+            // A skip tapped while the replayed intro still fades in does nothing; one after the fade skips.
+            Run("tap Replay Intro Button", "wait 1.1", "tap Skip Intro Button", "wait 2");
+            Assert.DoesNotContain("I was called", Log);
+            Run("tap Skip Intro Button", "wait 2");
+            Assert.Contains("Opening invitation!", Log);
         }
 
         [Fact]
         public void J3_InvitationMap() {
-            ToMap();
+            Start("Intro");
+            Run("wait 0.5", "tap Skip Intro Button", "wait 4.5");
+            Assert.True(Find<InvitationGUI>().textBox.isOpen);
             Run("tap Carriage Button", "wait 0.5");
             Assert.Contains("locked!", Log);
             Assert.Equal("Intro", Application.loadedLevelName);
+            // The map is closed while the dress-up reveal still runs; the reopened map still opens sections.
             Run("tap Close Map Button", "wait 0.5");
             Assert.Null(GameObject.Find("Close Map Button"));
             Assert.NotNull(GameObject.Find("Invitation Button"));

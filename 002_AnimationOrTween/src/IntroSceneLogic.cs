@@ -74,6 +74,10 @@ public class IntroSceneLogic : SceneLogic
 
     private void OnSkipIntro(GameObject go)
     {
+        if (TransitionController.isTransitioning || CameraDolly.isTrucking)
+        {
+            return;
+        }
         // Unsubscribed first so a second tap during the fade cannot run Skip twice.
         UIEventListener.Get(skipIntroButton.gameObject).onClick -= OnSkipIntro;
         AudioManager.Play("NineSliceConfirm");

@@ -414,8 +414,8 @@ public class InvitationGUI : GUIManager
 		 
 		yield return new WaitForSeconds(2.5f);
 		
-		// These flags are only reset if the routine runs to the end; a reveal stopped by the close
-		// button or by a state change leaves isRoutineActive true and skips GameData.Reveal.
+		// Only a routine that runs to the end resets isWiggling and calls GameData.Reveal; the close
+		// button clears isRoutineActive itself when it stops the reveal.
 		isRoutineActive = false;
 		isWiggling = false;
 		Debug.Log("Section ID " + sectionID + " revealed");
@@ -476,6 +476,7 @@ public class InvitationGUI : GUIManager
 		iTween.Stop(mapContents);
 		revealWaitingForEvent = false;
 		StopCoroutine("RevealRoutine");
+		isRoutineActive = false;
 		
 		invitationLogic.Close();
 	}
