@@ -31,7 +31,7 @@ namespace RoyalBall
                 case "mouse": Input.SetAxis("Mouse X", Number(p[1])); Input.SetAxis("Mouse Y", Number(p[2])); break;
                 case "click": GUI.Click(rest); break;
                 case "load": Engine.LoadScene(rest); break;
-                case "look": Look(); return true;
+                case "look": if (rest == "") Look(); else Look(rest); return true;
                 case "quit": quit = true; return true;
                 default: Console.WriteLine("unknown command: " + p[0]); return false;
             }
@@ -91,6 +91,7 @@ namespace RoyalBall
             Console.WriteLine("--- screen (" + Application.loadedLevelName + ") ---");
             Console.WriteLine("cameras: " + string.Join(", ", Camera.allCameras.Select(c => c.name)));
             Console.WriteLine("renderers: " + string.Join(", ", Engine.Objects.Where(g => g.activeInHierarchy && g.renderer != null && g.renderer.enabled && g.renderer is MeshRenderer).Select(g => g.name)));
+            if (Application.targetFrameRate > 0) Console.WriteLine("frame rate: " + Application.targetFrameRate);
             Console.WriteLine("audio: " + string.Join(", ", Engine.Objects.SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying).Select(a => a.clip.name)));
             foreach (GameObject g in Engine.Objects.Where(g => g.activeInHierarchy && Drawn(g.transform))) {
                 UISlider slider = g.GetComponent<UISlider>();
@@ -107,6 +108,23 @@ namespace RoyalBall
             }
             foreach (string s in GUI.shown) Console.WriteLine("gui " + s);
         }
+
+        /// <summary>Prints one object: where it is and how it is turned, what its renderer shows, the clips it plays, what it holds.</summary>
+        public static void Look(string name) {
+            GameObject go = Named(name);
+            if (go == null) return;
+            Transform t = go.transform;
+            Console.WriteLine(name + ": position " + Format(t.position) + ", rotation " + Format(t.eulerAngles));
+            Mesh mesh = go.GetComponent<SkinnedMeshRenderer>()?.sharedMesh ?? go.GetComponent<MeshFilter>()?.sharedMesh;
+            if (mesh != null) Console.WriteLine("mesh: " + mesh.name);
+            if (go.renderer != null) Console.WriteLine("materials: " + string.Join(", ", go.renderer.sharedMaterials.Select(m => m == null ? "none" : m.name)));
+            if (go.animation != null) Console.WriteLine("playing: " + string.Join(", ", go.animation.Cast<AnimationState>().Where(s => s.enabled).Select(s => s.clip.name)));
+            UIFont font = go.GetComponent<UIFont>();
+            if (font != null && font.replacement != null) Console.WriteLine("font replacement: " + font.replacement.name);
+            if (t.Cast<Transform>().Any()) Console.WriteLine("children: " + string.Join(", ", t.Cast<Transform>().Select(c => c.name)));
+        }
+
+        static string Format(Vector3 v) { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", v.x, v.y, v.z); }
 
         /// <summary>NGUI draws a widget only while its nearest panel is enabled.</summary>
         static bool Drawn(Transform t) {

@@ -236,7 +236,7 @@ namespace UnityEngine
     }
 
     /// <summary>Legacy animation: a clip plays once for its length; events come from the host.</summary>
-    public class Animation : Behaviour, IFrameUpdated
+    public class Animation : Behaviour, IFrameUpdated, System.Collections.IEnumerable
     {
         Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public AnimationClip clip;
@@ -262,6 +262,7 @@ namespace UnityEngine
         public void Rewind() { foreach (AnimationState s in states.Values) s.time = 0; }
         public void Rewind(string name) { State(name).time = 0; }
         public bool isPlaying { get { return states.Values.Any(s => s.enabled); } }
+        public System.Collections.IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
         public bool IsPlaying(string name) { return states.TryGetValue(name, out AnimationState s) && s.enabled; }
 
         void IFrameUpdated.FrameUpdate() {

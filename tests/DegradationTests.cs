@@ -1,38 +1,13 @@
-// J20: degradation settings, criteria against the device profile, and the degradable components.
+// J20: the example's Degradation scene, and the criteria against the device profile.
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 namespace RoyalBall.Tests
 {
-    /// <summary>A script that takes a grade, as a degradable script's target does.</summary>
-    public class GradedScript : MonoBehaviour, IDegradable
-    {
-        public System.Collections.Generic.List<Gradation> grades = new System.Collections.Generic.List<Gradation>();
-        public void Degrade(Gradation gradation) { grades.Add(gradation); }
-    }
-
     public class DegradationTests : GameTest
     {
-        /// <summary>Sets a serialized field as the scene file would.</summary>
-        static T Serialized<T>(T target, string field, object value) {
-            for (Type t = target.GetType(); t != null; t = t.BaseType) {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value); return target; }
-            }
-            throw new ArgumentException(field);
-        }
-
-        static T Degradable<T>(GameObject go, DegradationMode mode, params string[] levels) where T : DegradableObject {
-            T d = go.AddComponent<T>();
-            d.auto = true;
-            d.degradationMode = mode;
-            d.criteria = new Degradation_Criteria();
-            return Serialized(d, "_levels", levels);
-        }
-
         static Degradation_Factor Factor(Degradation_Factor.Factor factor, Degradation_Factor.Comparitive check, object parameter) {
             var f = new Degradation_Factor { factor = factor };
             f.check = check;
@@ -46,34 +21,12 @@ namespace RoyalBall.Tests
             return c;
         }
 
-        /// <summary>
-        /// A ballroom as a scene would hold it: the princess's gown mesh takes the global grade and goes
-        /// with her at Low; the veil's second material is Low; the sparkles follow the device's memory;
-        /// the bird's script is told High.
-        /// </summary>
-        static void Ballroom() {
-            var kit = new SceneKit();
-            Transform princess = kit.Object("Princess").transform;
-            GameObject gown = kit.Add<SkinnedMeshRenderer>("Gown", princess).gameObject;
-            DegradableMesh mesh = Degradable<DegradableMesh>(gown, DegradationMode.UseGlobal, "Gown", "Gown", "Gown");
-            Serialized(Serialized(Serialized(mesh, "hierarchy", "Gown/Body"), "root", princess), "destroyLevel", 0);
-            MeshRenderer veil = kit.Add<MeshRenderer>("Veil");
-            veil.sharedMaterials = new[] { new Material { name = "Lace" }, new Material { name = "Tulle" } };
-            Degradable<DegradableMaterial>(veil.gameObject, DegradationMode.AssumeLowest, "Veil_LO", "Veil_MED", "Veil_HI").materialID = 1;
-            Degradable<DegradableGameObject>(kit.Object("Sparkle Spot"), DegradationMode.BasedOnCriteria, "Sparkles", "Sparkles", "Sparkles").criteria =
-                Criteria(Gradation.Low, Factor(Degradation_Factor.Factor.MEMORY, Degradation_Factor.Comparitive.G_EQUAL, 1024));
-            GradedScript bird = kit.Add<GradedScript>("Bird");
-            Degradable<DegradableScript>(bird.gameObject, DegradationMode.AssumeHighest).script = bird;
-        }
-
         [Fact]
         public void J20_Degradation() {
-            Degradation.Initialize();
+            Start("Degradation");
             Assert.Equal(Gradation.Medium, Degradation.mesh);
             Assert.Equal(Gradation.Medium, Degradation.material);
             Assert.Equal(2, QualitySettings.GetQualityLevel());
-            Engine.RegisterScene("Ballroom", Ballroom);
-            Start("Ballroom");
             Run("wait 0.1");
             // The settings' copy is gone, as is the copy the mesh was taken from.
             Assert.Null(GameObject.Find("Degradation_System_Utility(Clone)"));
@@ -81,22 +34,25 @@ namespace RoyalBall.Tests
             SkinnedMeshRenderer gown = GameObject.Find("Princess/Gown").GetComponent<SkinnedMeshRenderer>();
             Renderer veil = GameObject.Find("Veil").renderer;
             Transform spot = GameObject.Find("Sparkle Spot").transform;
-            GradedScript bird = Find<GradedScript>();
             Assert.Equal("Gown_MED", gown.sharedMesh.name);
             Assert.Equal(new[] { "Lace (Instance)", "Veil_LO" }, veil.materials.Select(m => m.name));
-            Assert.Equal("Sparkles", spot.GetChild(0).name);
-            Assert.Equal(new[] { "Burst", "Glow" }, spot.GetChild(0).Cast<Transform>().Select(t => t.name));
-            Assert.Equal(new[] { Gradation.High }, bird.grades);
+            Assert.Equal(new[] { "Burst", "Glow" }, spot.Find("Sparkles").Cast<Transform>().Select(t => t.name));
+            Assert.Null(GameObject.Find("Candles"));
+            Assert.Contains("Bird takes grade High", Log);
+            // The harmless mistake: a degradable script whose script is no IDegradable.
+            Assert.Contains(Engine.exceptions, e => e.Message.Contains("must implement interface IDegradable"));
+            Assert.Throws<Exception>(() => GameObject.Find("Clock").GetComponent<DegradableScript>().SetGrade(Gradation.High));
 
             gown.GetComponent<DegradableMesh>().SetGrade(Gradation.High);
             veil.GetComponent<DegradableMaterial>().SetGrade(Gradation.Medium);
             spot.GetComponent<DegradableGameObject>().SetGrade(Gradation.Medium);
-            bird.GetComponent<DegradableScript>().SetGrade(Gradation.Low);
+            GameObject.Find("Bird").GetComponent<DegradableScript>().SetGrade(Gradation.Low);
             Assert.Equal("Gown_HI", gown.sharedMesh.name);
             Assert.Equal(new[] { "Lace (Instance)", "Veil_MED" }, veil.materials.Select(m => m.name));
-            Assert.Equal(new[] { "Burst" }, spot.GetChild(1).Cast<Transform>().Select(t => t.name));
-            Assert.Equal(Vector3.zero, spot.GetChild(1).localPosition);
-            Assert.Equal(new[] { Gradation.High, Gradation.Low }, bird.grades);
+            Transform medium = spot.Cast<Transform>().Last();
+            Assert.Equal(new[] { "Burst" }, medium.Cast<Transform>().Select(t => t.name));
+            Assert.Equal(Vector3.zero, medium.localPosition);
+            Assert.Contains("Bird takes grade Low", Log);
             // At or below its destroy level the mesh takes its whole root with it.
             gown.GetComponent<DegradableMesh>().SetGrade(Gradation.Low);
             Run("wait 0.1");
@@ -161,18 +117,6 @@ namespace RoyalBall.Tests
             Degradation_Data simple = dynamic.MakeSimple();
             Assert.Equal(1, simple.quality);
             Assert.Equal(Gradation.NONE, simple["ui"]);
-        }
-
-        [Fact]
-        public void DegradableScriptWithoutIDegradable() {
-            Engine.RegisterScene("Clock", () => {
-                var kit = new SceneKit();
-                FPSSet clock = kit.Add<FPSSet>("Clock");
-                Degradable<DegradableScript>(clock.gameObject, DegradationMode.AssumeMedium).script = clock;
-            });
-            Start("Clock");
-            Assert.Contains(Engine.exceptions, e => e.Message.Contains("must implement interface IDegradable"));
-            Assert.Throws<Exception>(() => Find<DegradableScript>().SetGrade(Gradation.High));
         }
     }
 }

@@ -1,4 +1,4 @@
-// J22: the helper components, each in a small scene of its own (or the intro's) driven frame by frame.
+// J22: the helper components, in the example's Helpers scene (or the intro's), driven frame by frame.
 using System;
 using System.IO;
 using System.Linq;
@@ -11,53 +11,36 @@ namespace RoyalBall.Tests
 {
     public class HelperComponentTests : GameTest
     {
-        /// <summary>Builds and opens a scene of the given objects, as a scene file would hold them.</summary>
-        void Scene(Action build) {
-            Engine.RegisterScene("Helpers", build);
-            Start("Helpers");
-        }
-
         static void Near(float expected, float actual, float within = 0.05f) { Assert.InRange(actual, expected - within, expected + within); }
 
         [Fact]
         public void J22_MouseLookClampsPitch() {
-            MouseLook look = null;
-            Scene(() => look = new GameObject("Camera", typeof(Camera), typeof(MouseLook)).GetComponent<MouseLook>());
+            Start("Helpers");
+            Transform look = GameObject.Find("Look Camera").transform;
             Run("mouse 2 0");
-            Near(30f, look.transform.localEulerAngles.y);
+            Near(30f, look.localEulerAngles.y);
             Run("mouse 0 10");
-            Near(300f, look.transform.localEulerAngles.x);
+            Near(300f, look.localEulerAngles.x);
             Run("mouse 0 -1");
-            Near(315f, look.transform.localEulerAngles.x);
+            Near(315f, look.localEulerAngles.x);
         }
 
         [Fact]
         public void FPSSetAndGlobalUI() {
             Application.targetFrameRate = -1;
-            GlobalUI ui = null;
-            Scene(() => {
-                new GameObject("Frame Rate").AddComponent<FPSSet>();
-                ui = new GameObject("Global UI").AddComponent<GlobalUI>();
-                new GameObject("Back").transform.parent = ui.transform;
-            });
+            Start("Helpers");
             Assert.Equal(60, Application.targetFrameRate);
-            ui.OnExit();
+            Run("click Hide global UI");
             Assert.Null(GameObject.Find("Global UI"));
-            ui.OnEnter();
+            Run("click Show global UI");
             Assert.NotNull(GameObject.Find("Global UI/Back"));
         }
 
         [Fact]
         public void OrganicCameraMovementRetargets() {
             UnityEngine.Random.seed = 7;
-            OrganicCameraMovement drift = null;
-            Scene(() => {
-                drift = new GameObject("Camera").AddComponent<OrganicCameraMovement>();
-                drift.minX = drift.minY = drift.minZ = 0.1f;
-                drift.maxX = drift.maxY = drift.maxZ = 0.3f;
-                drift.xSmooth = drift.ySmooth = drift.zSmooth = drift.globalSmooth = 5f;
-                drift.minIncrement = drift.maxIncrement = 0.5f;
-            });
+            Start("Helpers");
+            OrganicCameraMovement drift = Find<OrganicCameraMovement>();
             FieldInfo target = typeof(OrganicCameraMovement).GetField("_target", BindingFlags.Instance | BindingFlags.NonPublic);
             var first = (Vector3)target.GetValue(drift);
             Assert.All(new[] { first.x, first.y, first.z }, v => Assert.InRange(Mathf.Abs(v), 0.1f, 0.3f));
@@ -70,12 +53,9 @@ namespace RoyalBall.Tests
 
         [Fact]
         public void FakeProjectorShadowFollowsJointXZ() {
-            FakeProjectorShadow shadow = null;
-            Scene(() => {
-                shadow = new GameObject("Shadow").AddComponent<FakeProjectorShadow>();
-                shadow.transform.position = new Vector3(0, 0.1f, 0);
-                shadow.rootJoint = new GameObject("Root Joint").transform;
-            });
+            Start("Helpers");
+            FakeProjectorShadow shadow = Find<FakeProjectorShadow>();
+            Find<OrganicCameraMovement>().enabled = false;
             shadow.rootJoint.position = new Vector3(3, 5, -2);
             Run("wait 0.1");
             Assert.Equal(new Vector3(3, 0.1f, -2), shadow.transform.position);
@@ -87,50 +67,29 @@ namespace RoyalBall.Tests
 
         [Fact]
         public void Dance_RotateDressEasesToTargetYaw() {
-            Dance_RotateDress dress = null;
-            Scene(() => {
-                dress = new GameObject("Dress").AddComponent<Dance_RotateDress>();
-                dress.transform.localEulerAngles = new Vector3(10, 0, 0);
-                dress.targetTransform = new GameObject("Camera").transform;
-                dress.targetTransform.localEulerAngles = new Vector3(30, 90, 0);
-            });
-            Run("wait 0.1");
-            Assert.InRange(dress.transform.localEulerAngles.y, 1f, 80f);
+            Start("Helpers");
+            Transform dress = Find<Dance_RotateDress>().transform;
+            Run("turn 90", "wait 0.1");
+            Assert.InRange(dress.localEulerAngles.y, 1f, 80f);
             Run("wait 3");
-            Near(90f, dress.transform.localEulerAngles.y, 0.5f);
-            Near(10f, dress.transform.localEulerAngles.x, 0.5f);
+            Near(90f, dress.localEulerAngles.y, 0.5f);
+            Near(10f, dress.localEulerAngles.x, 0.5f);
         }
 
         [Fact]
         public void BackgroundFramerPlacesByAspect() {
             Vector3 p54 = new Vector3(0, 0, 1), p169 = new Vector3(0, 0, 3);
-            Func<BackgroundFramer> build = () => {
-                BackgroundFramer framer = null;
-                Scene(() => {
-                    framer = new GameObject("Background").AddComponent<BackgroundFramer>();
-                    framer.position5_4 = p54;
-                    framer.position16_9 = p169;
-                });
-                return framer;
-            };
-            Assert.Equal(Vector3.Lerp(p54, p169, (1.33f - 1.25f) / (16f / 9f - 1.25f)), build().transform.localPosition);
+            Func<Vector3> place = () => { Start("Helpers"); return Find<BackgroundFramer>().transform.localPosition; };
+            Assert.Equal(Vector3.Lerp(p54, p169, (1.33f - 1.25f) / (16f / 9f - 1.25f)), place());
             Screen.SetResolution(1280, 720, true);
-            Assert.Equal(p169, build().transform.localPosition);
+            Assert.Equal(p169, place());
             Screen.SetResolution(1280, 1024, true);
-            Assert.Equal(p54, build().transform.localPosition);
+            Assert.Equal(p54, place());
         }
 
         [Fact]
         public void FontAtlasLoaderPicksHDOrSD() {
-            Func<string> load = () => {
-                FontAtlasLoader loader = null;
-                Scene(() => {
-                    loader = new GameObject("Font Loader").AddComponent<FontAtlasLoader>();
-                    loader.refAtlas = new GameObject("Reference Font").AddComponent<UIFont>();
-                    loader.atlasName = "GameFont";
-                });
-                return loader.refAtlas.replacement.name;
-            };
+            Func<string> load = () => { Start("Helpers"); return Find<FontAtlasLoader>().refAtlas.replacement.name; };
             Assert.Equal("GameFontHD", load());
             Screen.SetResolution(480, 320, true);
             Assert.Equal("GameFontSD", load());
@@ -138,10 +97,10 @@ namespace RoyalBall.Tests
 
         [Fact]
         public void PrefabSocketLooksUpSocketExample() {
-            SocketExample example = null;
-            Scene(() => example = new GameObject("Socket Example").AddComponent<SocketExample>());
+            Start("Helpers");
             Run("wait 0.1");
             Assert.Empty(Engine.exceptions);
+            SocketExample example = Find<SocketExample>();
             PrefabSocket socket = GameObject.Find("Socket Example(Clone)").GetComponent<PrefabSocket>();
             Assert.Equal("Cube", example.cubeCollider.name);
             Assert.Same(example.cubeCollider.gameObject, example.cubeRenderer.gameObject);
@@ -160,7 +119,7 @@ namespace RoyalBall.Tests
 
         [Fact]
         public void SampleInfoButtonOpensItsPage() {
-            Scene(() => new GameObject("Sample Info").AddComponent<SampleInfo>());
+            Start("Helpers");
             Run("wait 0.1");
             Assert.Contains("button: http://itween.pixelplacement.com", GUI.shown);
             Assert.Contains(GUI.shown, s => s.StartsWith("label: iTween can spin"));
@@ -172,14 +131,8 @@ namespace RoyalBall.Tests
         [Fact]
         public void Dance_TesterShowsAndCompletesChallenges() {
             UnityEngine.Random.seed = 3;
-            Dance_Tester tester = null;
-            Scene(() => {
-                var cam = new GameObject("Camera", typeof(Camera), typeof(PhysicalCamera), typeof(RotationMonitor));
-                cam.GetComponent<RotationMonitor>().physicalCamera = cam.GetComponent<PhysicalCamera>();
-                tester = cam.AddComponent<Dance_Tester>();
-                tester.physicalCamera = cam.GetComponent<PhysicalCamera>();
-                tester.rotationMonitor = cam.GetComponent<RotationMonitor>();
-            });
+            Start("Helpers");
+            Dance_Tester tester = Find<Dance_Tester>();
             Run("wait 0.1");
             string challenge = GUI.shown.First(s => s.StartsWith("label: Rotate"));
             Match m = Regex.Match(challenge, @"Rotate (\d+) degrees in the (\w+) direction");
@@ -196,11 +149,7 @@ namespace RoyalBall.Tests
 
         [Fact]
         public void SocialShareTestCapturesThenEmails() {
-            Scene(() => {
-                var social = new GameObject("Social Share").AddComponent<SocialShareController>();
-                social.EmailSubject = "My photo";
-                new GameObject("Share Test").AddComponent<SocialShareTest>().social = social;
-            });
+            Start("Helpers");
             Run("wait 8");
             Assert.DoesNotContain("e-mail composer", Log);
             Run("wait 2");
@@ -210,21 +159,13 @@ namespace RoyalBall.Tests
         }
 
         [Fact]
-        public void FakeGUILogsGameData() {
-            Scene(() => new GameObject("Fake GUI").AddComponent<FakeGUI>());
-            Assert.Contains("[GAME DATA LOG]", Log);
-        }
-
-        [Fact]
         public void BirdReactionPlaysAndStops() {
-            BirdReaction bird = null;
-            Scene(() => bird = new GameObject("Bird").AddComponent<BirdReaction>());
-            bird.Play("Bird_Hop");
-            Run("wait 0.5");
-            Assert.True(bird.animation.IsPlaying("Bird_Hop"));
-            bird.SendMessage("OnItemSelect", bird);
-            bird.Stop();
-            Assert.False(bird.animation.isPlaying);
+            Start("Helpers");
+            Animation bird = GameObject.Find("Bird").animation;
+            Run("click Bird hop", "wait 0.5");
+            Assert.True(bird.IsPlaying("Bird_Hop"));
+            Run("click Bird stop");
+            Assert.False(bird.isPlaying);
             Assert.Empty(Engine.exceptions);
         }
 

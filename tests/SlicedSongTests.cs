@@ -1,4 +1,4 @@
-// J19: the sliced song, driven by SlicedSongTester's keys.
+// J19: the sliced song in the example's SlicedSong scene, driven by SlicedSongTester's keys.
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -8,16 +8,6 @@ namespace RoyalBall.Tests
 {
     public class SlicedSongTests : GameTest
     {
-        /// <summary>A scene holding the song (intro, three middle sections, outro) and its tester.</summary>
-        static void SongScene() {
-            var kit = new SceneKit();
-            SlicedSong song = kit.Add<SlicedSong>("Sliced Song");
-            song.intro = new AudioClip("Intro", 1f);
-            song.midSections = new[] { new AudioClip("Verse", 0.5f), new AudioClip("Chorus", 0.5f), new AudioClip("Bridge", 0.5f) };
-            song.outro = new AudioClip("Outro", 1f);
-            kit.Add<SlicedSongTester>("Sliced Song Tester").song = song;
-        }
-
         /// <summary>Presses the key, then runs frames for that long, noting each clip the song starts.</summary>
         void Listen(string key, float seconds, List<string> heard) {
             AudioSource source = Find<SlicedSong>().audio;
@@ -32,7 +22,6 @@ namespace RoyalBall.Tests
 
         [Fact]
         public void J19_SlicedSong() {
-            Engine.RegisterScene("SlicedSong", SongScene);
             Start("SlicedSong");
             var heard = new List<string>();
             Listen("Space", 3.2f, heard);

@@ -14,6 +14,9 @@ namespace RoyalBall
             Engine.RegisterScene("CastleCutscene", CastleCutscene);
             Engine.RegisterScene("Dance", Dance);
             Engine.RegisterScene("BrariLio", BrariLio);
+            Engine.RegisterScene("SlicedSong", SlicedSong);
+            Engine.RegisterScene("Degradation", Degradation);
+            Engine.RegisterScene("Helpers", Helpers);
         }
 
         /// <summary>Every clip the game plays by name; the dance song's parts have their real lengths.</summary>
