@@ -14,7 +14,7 @@ namespace RoyalBall
         /// <summary>Applies one command line, then runs its frame(s). Returns false on an unknown command.</summary>
         public bool Run(string line) {
             string[] p = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (p.Length == 0 || p[0].StartsWith("#")) return true;
+            if (p.Length == 0) return true;
             string rest = string.Join(" ", p.Skip(1));
             switch (p[0]) {
                 case "tap": Tap(rest); break;
@@ -27,7 +27,10 @@ namespace RoyalBall
                     float z = pitch / 90f;
                     Input.acceleration = new Vector3(0, -Mathf.Sqrt(1 - z * z), z);
                     break;
-                case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), p[1], true)); break;
+                case "key":
+                    if (Enum.TryParse(p[1], true, out KeyCode key)) Input.PressKey(key);
+                    else Console.WriteLine("no key the game reads: " + p[1]);
+                    break;
                 case "mouse": Input.SetAxis("Mouse X", Number(p[1])); Input.SetAxis("Mouse Y", Number(p[2])); break;
                 case "click": GUI.Click(rest); break;
                 case "load": Engine.LoadScene(rest); break;

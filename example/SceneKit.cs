@@ -90,7 +90,7 @@ namespace RoyalBall
                 asset.name = name;
                 return asset;
             }
-            if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(4, 4) { name = name };
+            if (type == typeof(Texture2D)) return new Texture2D(4, 4) { name = name };
             if (type.IsClass && type.Assembly == game && type.GetCustomAttribute<SerializableAttribute>() != null && type.GetConstructor(Type.EmptyTypes) != null) {
                 object instance = Activator.CreateInstance(type);
                 FillObject(instance, type, owner);

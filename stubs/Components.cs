@@ -13,18 +13,9 @@ namespace UnityEngine
         public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f;
         public bool orthographic;
         public int cullingMask = -1;
-        float? aspect_;
-        Matrix4x4? projection;
-
-        public float aspect { get { return aspect_ ?? (float)Screen.width / Screen.height; } set { aspect_ = value; } }
-        public Matrix4x4 projectionMatrix {
-            get {
-                if (projection.HasValue) return projection.Value;
-                if (!orthographic) return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
-                return Matrix4x4.Ortho(-orthographicSize * aspect, orthographicSize * aspect, -orthographicSize, orthographicSize, nearClipPlane, farClipPlane);
-            }
-            set { projection = value; }
-        }
+        /// <summary>Only copied from camera to camera: nothing is drawn through it.</summary>
+        public Matrix4x4 projectionMatrix { get; set; }
+        float aspect { get { return (float)Screen.width / Screen.height; } }
 
         public static Camera[] allCameras {
             get { return Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).Where(c => c != null && c.enabled).ToArray(); }
@@ -117,7 +108,7 @@ namespace UnityEngine
         public virtual int height { get; protected set; }
     }
 
-    public enum TextureFormat { Alpha8 = 1, ARGB4444, RGB24, RGBA32, ARGB32 }
+    public enum TextureFormat { RGB24 = 3, ARGB32 = 5 }
 
     public class Texture2D : Texture
     {
@@ -263,7 +254,6 @@ namespace UnityEngine
         public void Rewind(string name) { State(name).time = 0; }
         public bool isPlaying { get { return states.Values.Any(s => s.enabled); } }
         public System.Collections.IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
-        public bool IsPlaying(string name) { return states.TryGetValue(name, out AnimationState s) && s.enabled; }
 
         void IFrameUpdated.FrameUpdate() {
             if (!enabled) return;
@@ -286,19 +276,17 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f, pitch = 1f;
+        public float volume = 1f;
         bool playing;
         public float time { get; set; }
 
         public bool isPlaying { get { return playing; } }
         public void Play() { if (clip == null) return; playing = true; time = 0; }
-        public void Play(ulong delay) { Play(); }
         public void Stop() { playing = false; time = 0; }
-        public void Pause() { playing = false; }
 
         void IFrameUpdated.FrameUpdate() {
             if (!playing || !enabled || clip == null) return;
-            time += Time.deltaTime * Math.Abs(pitch);
+            time += Time.deltaTime;
             if (time < clip.length) return;
             if (loop && clip.length > 0) time = Mathf.Repeat(time, clip.length);
             else { playing = false; time = 0; }

@@ -35,7 +35,6 @@ namespace UnityEngine
     public class ScriptableObject : Object { }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum Space { World, Self }
 
     public sealed class GameObject : Object
     {
@@ -56,13 +55,7 @@ namespace UnityEngine
 
         public bool activeSelf { get { return activeSelf_; } }
         public bool activeInHierarchy { get { return !destroyed && activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public void SetActive(bool value) {
-            if (activeSelf_ == value) return;
-            var before = Engine.ActiveBehaviours(this);
-            activeSelf_ = value;
-            Engine.ActivationChanged(this, before);
-        }
+        public bool active { get { return activeInHierarchy; } }
         public void SetActiveRecursively(bool value) {
             var before = Engine.ActiveBehaviours(this);
             foreach (Transform t in transform.SelfAndDescendants()) t.gameObject.activeSelf_ = value;
@@ -136,7 +129,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() where T : class { return go.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return go.GetComponentsInChildren<T>(includeInactive); }
         public T[] GetComponents<T>() where T : class { return go.GetComponents<T>(); }
-        public void SendMessage(string method, object value) { go.SendMessage(method, value); }
 
         public Animation animation { get { return go.animation; } }
         public AudioSource audio { get { return go.audio; } }
@@ -194,7 +186,6 @@ namespace UnityEngine
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) Engine.StopRoutine(c); }
 
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.PendingInvoke { target = this, method = methodName, at = Time.time + time }); }
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == (object)this); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.target == (object)this && i.method == methodName); }
     }
 
@@ -490,7 +481,7 @@ namespace UnityEngine
         }
 
         internal static Type FindType(string name) {
-            // Engine types go by their short name too, as in AddComponent("BoxCollider").
+            // Engine types go by their short name too, as the shipped prefabs name them ("SkinnedMeshRenderer").
             return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).FirstOrDefault(t => t != null);
         }
     }

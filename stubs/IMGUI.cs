@@ -19,7 +19,6 @@ namespace UnityEngine
         public static void Click(string label) { clicked = label; }
 
         public static bool Button(Rect position, string text) { return Button(text); }
-        public static void Label(Rect position, string text) { drawing.Add("label: " + text); }
 
         internal static bool Button(string text) {
             drawing.Add("button: " + text);
@@ -42,7 +41,6 @@ namespace UnityEngine
         public static void BeginHorizontal(params GUILayoutOption[] options) { }
         public static void EndHorizontal() { }
         public static void FlexibleSpace() { }
-        public static void Space(float pixels) { }
         public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
         public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
     }

@@ -62,8 +62,6 @@ public class UISpriteAnimation : MonoBehaviour
     float delta;
     bool playing = true;
 
-    public bool isPlaying { get { return playing; } }
-
     /// <summary>Plays on from the current frame.</summary>
     public void Play() { Play(false); }
     public void Play(bool reverse) { step = reverse ? -1 : 1; playing = true; }

@@ -14,7 +14,7 @@ public class QCARManager
 
 public class TrackableBehaviour : MonoBehaviour
 {
-    public enum Status { UNKNOWN, UNDEFINED, NOT_FOUND, DETECTED, TRACKED, EXTENDED_TRACKED }
+    public enum Status { UNKNOWN, NOT_FOUND, DETECTED, TRACKED }
 
     // Handlers implement the game's ITrackableEventHandler, which this assembly cannot name.
     readonly List<object> handlers = new List<object>();

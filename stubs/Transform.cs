@@ -42,19 +42,13 @@ namespace UnityEngine
             }
         }
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint(p); }
         public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint(p); }
 
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-        public void Rotate(Vector3 eulers, Space relativeTo) {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRotation_ = localRotation_ * q;
-            else rotation = q * rotation;
-        }
+        /// <summary>Turns about the object's own axes.</summary>
+        public void Rotate(Vector3 eulers) { localRotation_ = localRotation_ * Quaternion.Euler(eulers); }
+        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
         /// <summary>Setting the parent keeps the world position, rotation and scale, as in Unity.</summary>
         public Transform parent {
@@ -76,8 +70,6 @@ namespace UnityEngine
         }
         internal void SetLocal(Vector3 pos, Quaternion rot, Vector3 scale) { localPosition_ = pos; localRotation_ = rot; localScale_ = scale; }
 
-        public Transform root { get { return parent_ == null ? this : parent_.root; } }
-        public Transform GetChild(int index) { return children[index]; }
         public Transform Find(string path) {
             Transform t = this;
             foreach (string part in path.Split('/')) {

@@ -10,7 +10,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
     /// <summary>The easing curves the game asks for.</summary>
-    public enum EaseType { linear, easeInCubic, easeOutCubic, easeOutExpo, easeInOutExpo, easeInBack, easeOutBack }
+    public enum EaseType { easeInCubic, easeOutCubic, easeOutExpo, easeInOutExpo, easeInBack, easeOutBack }
 
     enum Kind { Move, Scale, PunchRotation }
 
@@ -117,7 +117,7 @@ public class iTween : MonoBehaviour
     /// <summary>A shake that starts at 0, swings to either side and dies away to 0 at t = 1.</summary>
     static float Punch(float t) { return t <= 0f || t >= 1f ? 0f : Mathf.Pow(2f, -10f * t) * Mathf.Sin(t * 2f * Mathf.PI / 0.3f); }
 
-    /// <summary>The eased fraction of the way for t in [0, 1]: 0 at the start, 1 at the end (back, elastic and spring overshoot in between).</summary>
+    /// <summary>The eased fraction of the way for t in [0, 1]: 0 at the start, 1 at the end (the back eases overshoot in between).</summary>
     static float Ease(EaseType type, float t) {
         if (t <= 0f) return 0f;
         if (t >= 1f) return 1f;

@@ -13,8 +13,7 @@ namespace RoyalBall.Tests
 
         /// <summary>The dress-up walkthrough done (and the carriage one if a configuration is given), then the shop.</summary>
         void Enter(params int[] carriage) {
-            foreach (string key in new[] { "Section_1_Unlocked", "Section_2_Unlocked", "DressUp_Reveal_Seen", "Carriage_Reveal_Seen", "DressUp_First_Playthrough" })
-                PlayerPrefs.SetString(key, "True");
+            ReturningPlayer();
             if (carriage.Length == 3) {
                 PlayerPrefs.SetString("Carriage_First_Playthrough", "True");
                 PlayerPrefs.SetInt("Carriage_Wheels_Config", carriage[0]);
@@ -59,9 +58,9 @@ namespace RoyalBall.Tests
             Enter(0, 0, 0);
             Assert.False(gui.walkthroughMode);
             Run("tap Body Button 2", "wait 1.5", "tap Down Button", "wait 0.2", "tap Down Button", "wait 0.2", "tap Body Button 2");
-            Assert.True(logic.carriage.animation.IsPlaying("Carriage_Body"));
+            Assert.True(Plays(logic.carriage.animation, "Carriage_Body"));
             Run("wait 2", "tap Top Button 3", "wait 1.5", "tap Up Button", "wait 0.2", "tap Top Button 3");
-            Assert.True(logic.carriage.animation.IsPlaying("Carriage_Top"));
+            Assert.True(Plays(logic.carriage.animation, "Carriage_Top"));
             Assert.True(Shown("Body 3") && !Shown("Body 1") && Shown("Top 4") && !Shown("Top 1"));
             Assert.Same(logic.carriageWindowSheens[2], logic.carriageWindow.sheen);
             Assert.True(Shown("Window Sheen 3") && !Shown("Window Sheen 1"));
@@ -158,7 +157,7 @@ namespace RoyalBall.Tests
             Assert.Equal("CarriageWheels_4", gui.customizeButtons[0].customizeIcon.spriteName);
             Assert.Equal(3, logic.carriage[0].current);
             Run("tap Wheels Button 1");
-            Assert.Equal(3, PlayerPrefs.GetInt("Carriage_Wheels_Config"));
+            Assert.Equal(3, PlayerPrefs.GetInt("Carriage_Wheels_Config", -1));
             Assert.Contains("next item: 0", Log);
             Assert.Contains("previous item: 3", Log);
         }
@@ -173,7 +172,7 @@ namespace RoyalBall.Tests
             body.Previous();
             Assert.Equal(3, body.current);
             Assert.True(body.components[3].enabled && !body.components[0].enabled);
-            Assert.True(carriage.animation.IsPlaying("Carriage_Body"));
+            Assert.True(Plays(carriage.animation, "Carriage_Body"));
             body.Next();
             Assert.Equal(0, body.current);
             body.Set(0);
@@ -196,7 +195,7 @@ namespace RoyalBall.Tests
             GameData.carriageConfig = new CarriageConfiguration(1, 2, 0);
             GameData.SaveCarriage();
             Assert.Equal(new[] { 1, 2, 0 }, carriage.ToArray());
-            Assert.True(carriage.animation.IsPlaying("Carriage_Top"));
+            Assert.True(Plays(carriage.animation, "Carriage_Top"));
         }
 
         [Fact]

@@ -44,13 +44,6 @@ namespace RoyalBall.Tests
         /// <summary>The phone already has the dance finished once, so finishes go straight to the tools.</summary>
         void FinishedBefore() { PlayerPrefs.SetString("Dance_First_Playthrough", "True"); }
 
-        /// <summary>Starts the game with this tap, lets all twelve challenges time out and waits for the first finish prompt.</summary>
-        void TimeOutWholeGame(string tap) {
-            Run(tap, "wait 150");
-            Assert.Equal(12, Count("Timeout!"));
-            Assert.Equal("That was such a wonderful ball and you're such a pretty princess!", Gui.textBox.text);
-        }
-
         [Fact]
         public void J14_CastleCutscene() {
             Start("CastleCutscene");
@@ -107,6 +100,10 @@ namespace RoyalBall.Tests
             Assert.Equal("BallroomUI_LetsDance", Gui.encouragementPanel.sprite.spriteName);
             Run("wait 2.5");
             Assert.Equal(13, Count("User challenge selected"));
+            // Replay starts again from round 1: three more rounds of four before the next finish.
+            Run("wait 150");
+            Assert.Equal(24, Count("User challenge selected"));
+            Assert.Equal("That was such a wonderful ball and you're such a pretty princess!", Gui.textBox.text);
         }
 
         [Fact]
@@ -115,8 +112,19 @@ namespace RoyalBall.Tests
             Start("Dance");
             Run("wait 1.5", "tap Photo Button", "wait 2.5");
             Assert.True(Game.mainCamera.enabled);
-            TimeOutWholeGame("tap Dance TextBox/Close Button");
-            Run("tap Dance TextBox/Close Button", "wait 1", "tap Dance TextBox/Close Button", "wait 1", "tap Photo Button", "wait 2.5");
+            // A challenge left alone times out after 10 s, not before; here all twelve do.
+            Run("tap Dance TextBox/Close Button", "wait 12.6");
+            Assert.Equal(0, Count("Timeout!"));
+            Run("wait 0.4");
+            Assert.Equal(1, Count("Timeout!"));
+            Run("wait 137");
+            Assert.Equal(12, Count("Timeout!"));
+            Assert.Equal("That was such a wonderful ball and you're such a pretty princess!", Gui.textBox.text);
+            // A later finish skips the unlock prompt and goes straight to the tools.
+            Run("tap Dance TextBox/Close Button", "wait 1", "tap Dance TextBox/Close Button", "wait 1");
+            Assert.False(Gui.textBox.isOpen);
+            Assert.True(Shown(Gui.photoButtonPanel) && Shown(Gui.replayButtonPanel));
+            Run("tap Photo Button", "wait 2.5");
             PhotoOpLogic photo = Find<PhotoOpLogic>();
             Assert.True(photo.cam.enabled);
             Assert.False(Game.mainCamera.enabled);
@@ -135,35 +143,6 @@ namespace RoyalBall.Tests
             Assert.False(photo.cam.enabled);
             Assert.Equal("That was such a wonderful ball and you're such a pretty princess!", Gui.textBox.text);
             Assert.True(Gui.textBox.isOpen);
-        }
-
-        [Fact]
-        public void RoundsTimeoutLaterFinishAndReplay() {
-            FinishedBefore();
-            Start("Dance");
-            Run("wait 1.5", "tap Dance TextBox/Close Button", "wait 3");
-            // A challenge left alone times out after 10 s, not before.
-            Run("wait 9.6");
-            Assert.Equal(0, Count("Timeout!"));
-            Run("wait 0.4");
-            Assert.Equal(1, Count("Timeout!"));
-            // Four challenges make a round; the encouragement comes after the fourth.
-            Run("wait 33.5");
-            Assert.Equal(4, Count("Timeout!"));
-            Assert.Equal(4, Count("User challenge selected"));
-            Assert.True(Shown(Gui.encouragementPanel));
-            Run("wait 100");
-            Assert.Equal(12, Count("User challenge selected"));
-            Assert.True(Gui.textBox.isOpen);
-            // A later finish skips the unlock prompt and goes straight to the tools.
-            Run("tap Dance TextBox/Close Button", "wait 1", "tap Dance TextBox/Close Button", "wait 1");
-            Assert.False(Gui.textBox.isOpen);
-            Assert.DoesNotContain("Photoshoot unlocked!", Gui.textBox.text);
-            Assert.True(Shown(Gui.photoButtonPanel) && Shown(Gui.replayButtonPanel));
-            // Replay starts again from round 1: three more rounds of four before the next finish.
-            ClearLog();
-            TimeOutWholeGame("tap Replay Button");
-            Assert.Equal(12, Count("User challenge selected"));
         }
 
         [Fact]

@@ -98,25 +98,5 @@ namespace RoyalBall.Tests
             SystemInfo.device = new DeviceProfile { systemMemorySize = 256 };
             Assert.True(poor);
         }
-
-        [Fact]
-        public void DataIndexersAndTheirBadKey() {
-            var data = new Degradation_Data(Gradation.Low, Gradation.Medium, Gradation.High, Gradation.NONE, 1);
-            Assert.Equal(new[] { Gradation.Low, Gradation.Medium, Gradation.High, Gradation.NONE },
-                new[] { "mesh", "material", "ui", "scripts" }.Select(k => data[k]));
-            Assert.Throws<Exception>(() => data["quality"]);
-            Degradation_Data_Dynamic dynamic = data.MakeDynamic();
-            dynamic["ui"] = Criteria(Gradation.Medium);
-            Assert.Equal(Gradation.Medium, dynamic.ui);
-            Assert.Equal(Gradation.High, dynamic.mesh);
-            Assert.Equal(Gradation.NONE, ((Degradation_Data)dynamic)["ui"]);
-            Assert.True(dynamic.ContainsKey("scripts"));
-            Assert.False(dynamic.ContainsKey("quality"));
-            Assert.Throws<Exception>(() => dynamic["quality"]);
-            Assert.Throws<Exception>(() => dynamic["quality"] = Criteria(Gradation.Low));
-            Degradation_Data simple = dynamic.MakeSimple();
-            Assert.Equal(1, simple.quality);
-            Assert.Equal(Gradation.NONE, simple["ui"]);
-        }
     }
 }

@@ -11,9 +11,7 @@ namespace RoyalBall.Tests
     {
         /// <summary>From the start to the boutique through the invitation map, as a player goes; a returning player has done the walkthrough.</summary>
         void EnterBoutique(bool returning) {
-            if (returning)
-                foreach (string key in new[] { "DressUp_First_Playthrough", "Section_1_Unlocked", "Section_2_Unlocked", "DressUp_Reveal_Seen", "Carriage_Reveal_Seen" })
-                    PlayerPrefs.SetString(key, "True");
+            if (returning) ReturningPlayer();
             Start("Intro");
             Run("tap Skip Intro Button", "wait 8");
             if (!returning) Run("tap Invitation TextBox/Close Button", "wait 5");
@@ -42,12 +40,12 @@ namespace RoyalBall.Tests
             Run("tap Unlock Popup/Close Button", "wait 1");
             Assert.StartsWith("You've also unlocked the Carriage Shop!", Popup("Unlock Popup").text);
             Run("tap Unlock Popup/Close Button", "wait 2");
-            Assert.Equal("True", PlayerPrefs.GetString("DressUp_First_Playthrough"));
-            Assert.Equal("True", PlayerPrefs.GetString("Section_2_Unlocked"));
+            Assert.Equal("True", PlayerPrefs.GetString("DressUp_First_Playthrough", ""));
+            Assert.Equal("True", PlayerPrefs.GetString("Section_2_Unlocked", ""));
             Assert.Equal(new[] { 1, 0, 0, 0 }, Shown(Logic.outfit));
             Assert.True(Logic.wardrobe.enabled && Logic.save.enabled && Logic.mirror.enabled);
             Run("tap Save Button", "wait 0.5");
-            Assert.Equal("1,0,0,0;", PlayerPrefs.GetString("Outfit_Configurations"));
+            Assert.Equal("1,0,0,0;", PlayerPrefs.GetString("Outfit_Configurations", ""));
         }
 
         [Fact]
@@ -60,8 +58,8 @@ namespace RoyalBall.Tests
             Assert.Equal(new[] { 2, 5, -1, -1 }, Shown(Logic.outfit));
             Assert.True(GameObject.Find("Princess/Dress/Dress PinkCinderella").renderer.enabled);
             Assert.Equal("BB_DR_react1", Logic.bird.animation.clip.name);
-            Assert.Equal(2, PlayerPrefs.GetInt("Outfit_Dress_Config"));
-            Assert.Equal(5, PlayerPrefs.GetInt("Outfit_Tiara_Config"));
+            Assert.Equal(2, PlayerPrefs.GetInt("Outfit_Dress_Config", -1));
+            Assert.Equal(5, PlayerPrefs.GetInt("Outfit_Tiara_Config", -1));
         }
 
         [Fact]
@@ -72,7 +70,7 @@ namespace RoyalBall.Tests
             Assert.DoesNotContain("Outfit already exists!", Log);
             Run("tap Save Button", "wait 0.5");
             Assert.Contains("Outfit already exists! Just ignore!", Log);
-            Assert.Equal("0,-1,-1,-1;0,-1,-1,1;", PlayerPrefs.GetString("Outfit_Configurations"));
+            Assert.Equal("0,-1,-1,-1;0,-1,-1,1;", PlayerPrefs.GetString("Outfit_Configurations", ""));
         }
 
         [Fact]
@@ -91,11 +89,11 @@ namespace RoyalBall.Tests
             Run("tap Next Outfit Button", "tap Next Outfit Button", "tap Previous Outfit Button");
             Assert.Equal(new[] { 2, 2, 2, 2 }, Shown(shown));
             Run("tap Remove Outfit Button", "wait 1");
-            Assert.Equal("1,1,1,1;3,3,3,3;", PlayerPrefs.GetString("Outfit_Configurations"));
+            Assert.Equal("1,1,1,1;3,3,3,3;", PlayerPrefs.GetString("Outfit_Configurations", ""));
             Run("tap Next Outfit Button", "tap Select Outfit Button", "wait 3");
             Assert.Equal(DressUpGUI.UIState.Dressup, Gui.currState);
             Assert.Equal(new[] { 3, 3, 3, 3 }, Shown(Logic.outfit));
-            Assert.Equal(3, PlayerPrefs.GetInt("Outfit_Shoes_Config"));
+            Assert.Equal(3, PlayerPrefs.GetInt("Outfit_Shoes_Config", -1));
         }
 
         [Fact]
@@ -197,7 +195,7 @@ namespace RoyalBall.Tests
             Assert.Equal(-1, GameData.dressConfig.necklace);
             Run("tap Necklace Button 3/Expanded/Up", "tap Necklace Button 3", "wait 1.5");
             Assert.False(Popup("Unlock Popup").isOpen || necklace.isActive);
-            Assert.Equal(2, PlayerPrefs.GetInt("Outfit_Necklace_Config"));
+            Assert.Equal(2, PlayerPrefs.GetInt("Outfit_Necklace_Config", -1));
         }
 
         [Fact]
@@ -208,7 +206,7 @@ namespace RoyalBall.Tests
             GameData.SaveOutfit(new OutfitConfiguration(1, 0, 2, 3));
             Assert.Contains("Outfit already exists! Just ignore!", Log);
             GameData.SaveOutfit(OutfitConfiguration.Empty);
-            Assert.Equal("1,0,2,3;1,0,2,4;", PlayerPrefs.GetString("Outfit_Configurations"));
+            Assert.Equal("1,0,2,3;1,0,2,4;", PlayerPrefs.GetString("Outfit_Configurations", ""));
 
             PlayerPrefs.SetString("Outfit_Configurations", "1,0,2,3;bad;1,2;1,2,3,4,5;x,1,1,1;");
             string[] read = GameData.LoadDressConfigurations().Select(o => o.Report()).ToArray();
@@ -231,7 +229,7 @@ namespace RoyalBall.Tests
             Assert.Equal(new[] { 4, 4, 4, 4 }, Shown(wardrobe.outfit));
             say("Remove Dress");
             Assert.Equal(new[] { -1, -1, -1, -1 }, Shown(wardrobe.outfit));
-            Assert.Equal("", PlayerPrefs.GetString("Outfit_Configurations"));
+            Assert.Equal("", PlayerPrefs.GetString("Outfit_Configurations", ""));
 
             GameData.SaveOutfitConfigurations(new[] { new OutfitConfiguration(0, 0, 0, 0), new OutfitConfiguration(1, 1, 1, 1), new OutfitConfiguration(2, 2, 2, 2) });
             wardrobe.Open();
@@ -241,10 +239,10 @@ namespace RoyalBall.Tests
             say("Next Dress");
             say("Remove Dress");
             Assert.Equal(new[] { 0, 0, 0, 0 }, Shown(wardrobe.outfit));
-            Assert.Equal("0,0,0,0;2,2,2,2;", PlayerPrefs.GetString("Outfit_Configurations"));
+            Assert.Equal("0,0,0,0;2,2,2,2;", PlayerPrefs.GetString("Outfit_Configurations", ""));
             say("Select Dress");
             Assert.Equal(new[] { 0, 0, 0, 0 }, Shown(Logic.outfit));
-            Assert.Equal(0, PlayerPrefs.GetInt("Outfit_Dress_Config"));
+            Assert.Equal(0, PlayerPrefs.GetInt("Outfit_Dress_Config", -1));
         }
 
         [Fact]
@@ -277,7 +275,7 @@ namespace RoyalBall.Tests
             Assert.Equal(1, notified);
             Assert.Equal(Screen.width, shot.width);
             Assert.True(File.Exists(Path.Combine(dataPath, "Gallery", "RoyalBall_PhotoOp1.png")));
-            Assert.Equal(1, PlayerPrefs.GetInt("PhotoNumber"));
+            Assert.Equal(1, PlayerPrefs.GetInt("PhotoNumber", -1));
             social.StartScreenCapture();
             Run("wait 10");
             Assert.True(File.Exists(Path.Combine(dataPath, "RoyalBall_PhotoOp2.png")));

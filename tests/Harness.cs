@@ -33,6 +33,12 @@ namespace RoyalBall.Tests
         /// <summary>Forgets what was logged, to look at what comes next.</summary>
         protected void ClearLog() { output.GetStringBuilder().Clear(); }
 
+        /// <summary>A saved game past the dress-up walkthrough, with the carriage section unlocked and revealed.</summary>
+        protected static void ReturningPlayer() {
+            foreach (string key in new[] { "DressUp_First_Playthrough", "Section_1_Unlocked", "Section_2_Unlocked", "DressUp_Reveal_Seen", "Carriage_Reveal_Seen" })
+                PlayerPrefs.SetString(key, "True");
+        }
+
         /// <summary>Opens a scene as the start does.</summary>
         protected void Start(string scene) { Engine.LoadScene(scene); }
 
@@ -51,6 +57,9 @@ namespace RoyalBall.Tests
         protected void Run(params string[] lines) { foreach (string line in lines) Assert.True(commands.Run(line), line); }
 
         protected static T Find<T>() where T : Component { return SceneKit.Find<T>(); }
+
+        /// <summary>Whether the animation plays that clip, as the host's look lists it.</summary>
+        protected static bool Plays(Animation animation, string clip) { return animation.Cast<AnimationState>().Any(s => s.enabled && s.clip.name == clip); }
 
         public void Dispose() {
             Engine.Reset();

@@ -163,7 +163,7 @@ namespace RoyalBall.Tests
             Start("Helpers");
             Animation bird = GameObject.Find("Bird").animation;
             Run("click Bird hop", "wait 0.5");
-            Assert.True(bird.IsPlaying("Bird_Hop"));
+            Assert.True(Plays(bird, "Bird_Hop"));
             Run("click Bird stop");
             Assert.False(bird.isPlaying);
             Assert.Empty(Engine.exceptions);
@@ -175,11 +175,11 @@ namespace RoyalBall.Tests
             Run("wait 0.1");
             Animation red = GameObject.Find("Red Bird").animation, envelope = GameObject.Find("Envelope").animation;
             Commands.Event("Hero Bird", "Cue Bird");
-            Assert.True(red.IsPlaying("RBYB_intro1"));
+            Assert.True(Plays(red, "RBYB_intro1"));
             Assert.Equal("RBYB_intro1", red.clip.name);
-            Assert.False(envelope.IsPlaying("envelope_intro2"));
+            Assert.False(Plays(envelope, "envelope_intro2"));
             Commands.Event("Hero Bird", "Cue Birds");
-            Assert.True(envelope.IsPlaying("envelope_intro2"));
+            Assert.True(Plays(envelope, "envelope_intro2"));
             GameObject.Find("Hero Bird").GetComponent<AnimationController>().PlayAudio("SelectUp");
             Assert.Contains(Engine.Objects.SelectMany(g => g.GetComponents<AudioSource>()), s => s.clip != null && s.clip.name == "SelectUp" && s.isPlaying);
             // Leaving the scene unsubscribes each handler from both controllers.

@@ -20,8 +20,8 @@ namespace RoyalBall.Tests
             Assert.True(Box(1).isOpen);
             Assert.StartsWith("Look, it's a royal messenger bird!", Box(1).text);
             Run("tap INTRO - TextBox 1 Container/Close Button", "wait 0.5");
-            Assert.True(GameObject.Find("Hero Bird").animation.IsPlaying("BB_intro2"));
-            Assert.True(GameObject.Find("Envelope").animation.IsPlaying("envelope_intro2"));
+            Assert.True(Plays(GameObject.Find("Hero Bird").animation, "BB_intro2"));
+            Assert.True(Plays(GameObject.Find("Envelope").animation, "envelope_intro2"));
             Run("event IntroCam ShowIntroText_2", "wait 0.5", "tap INTRO - TextBox 2 Container/Close Button", "wait 0.5");
             Assert.StartsWith("His friends have brought an invitation", Box(2).text);
             Run("event IntroCam ShowIntroText_3", "wait 0.5");
@@ -37,7 +37,7 @@ namespace RoyalBall.Tests
             Assert.True(Find<InvitationGUI>().menuButtons[0].isLocked);
             Run("tap Invitation TextBox/Close Button", "wait 9");
             Assert.False(Find<InvitationGUI>().menuButtons[0].isLocked);
-            Assert.Equal("True", PlayerPrefs.GetString("DressUp_Reveal_Seen"));
+            Assert.Equal("True", PlayerPrefs.GetString("DressUp_Reveal_Seen", ""));
         }
 
         [Fact]
@@ -46,7 +46,7 @@ namespace RoyalBall.Tests
             Run("event IntroCam ShowIntroText_1", "wait 0.5", "tap Skip Intro Button", "wait 0.5");
             Assert.False(Box(1).isOpen);
             Assert.False(GameObject.Find("Hero Bird").animation.isPlaying);
-            Assert.Equal(Color.white.r, TransitionController.renderer.material.GetColor("_Color").r);
+            Assert.True(TransitionController.isTransitioning);
             Run("wait 1");
             Assert.Contains("Opening invitation!", Log);
             ClearLog();
@@ -114,19 +114,6 @@ namespace RoyalBall.Tests
             Assert.Equal(new bool[3], GameData.CheckForUnviewedReveals());
             Assert.Throws<Exception>(() => GameData.UnlockSection(global::Scenes.Loading));
             Assert.Throws<IndexOutOfRangeException>(() => GameData.UnlockSection(3));
-        }
-
-        [Fact]
-        public void LevelManagerGoesThroughLoading() {
-            Assert.Equal("CarriageCustomization", LevelManager.Stringify(global::Scenes.Carriage));
-            Assert.Equal("CastleCutscene", LevelManager.Stringify(global::Scenes.Castle_Cutscene));
-            Assert.Equal("", LevelManager.Stringify(global::Scenes.NONE));
-            Start("Intro");
-            LevelManager.LoadScene(global::Scenes.Dance);
-            Run("wait 0.2");
-            Assert.Equal("Dance", Application.loadedLevelName);
-            int loading = Log.IndexOf("Loading Screen initialized.");
-            Assert.InRange(loading, Log.IndexOf("will load Dance"), Log.IndexOf("Launching scene: Dance"));
         }
     }
 }

@@ -40,7 +40,7 @@ namespace RoyalBall.Tests
             OpenInvitation();
             Assert.Contains("Section 1 needs to be revealed", Log);
             Assert.DoesNotContain("Section 0 needs to be revealed", Log);
-            Assert.Equal("True", PlayerPrefs.GetString("Carriage_Reveal_Seen"));
+            Assert.Equal("True", PlayerPrefs.GetString("Carriage_Reveal_Seen", ""));
         }
 
         [Fact]
@@ -68,12 +68,12 @@ namespace RoyalBall.Tests
             Assert.Equal(new[] { -1, -1, -1, -1 }, GameData.dressConfig.ToArray());
             // Since 1 Nov 2012 every outfit is available, and saved so.
             Assert.All(GameData.availableOutfits, Assert.True);
-            Assert.Equal("True", PlayerPrefs.GetString("Unlockable_Outfit_3"));
+            Assert.Equal("True", PlayerPrefs.GetString("Unlockable_Outfit_3", ""));
             // Fewer than four fields: dropped; more: kept as -1s; an unparsable field reads 0.
             Assert.Equal("-1, -1, -1, -1;0, 1, 2, 3;3, 3, 3, 3", Outfits(GameData.LoadDressConfigurations()));
             // Writing the list back skips empty and null outfits.
             GameData.SaveOutfitConfigurations(GameData.LoadDressConfigurations().Concat(new OutfitConfiguration[] { null }).ToArray());
-            Assert.Equal("0,1,2,3;3,3,3,3;", PlayerPrefs.GetString("Outfit_Configurations"));
+            Assert.Equal("0,1,2,3;3,3,3,3;", PlayerPrefs.GetString("Outfit_Configurations", ""));
         }
 
         [Fact]
@@ -84,8 +84,8 @@ namespace RoyalBall.Tests
             Assert.Equal(2, unlocked);
             GameData.UnlockContent(4);
             Assert.Equal(new[] { true, true, true, false, true, true }, GameData.availableOutfits);
-            Assert.Equal("True", PlayerPrefs.GetString("Unlockable_Outfit_6"));
-            Assert.Equal("False", PlayerPrefs.GetString("Unlockable_Outfit_4"));
+            Assert.Equal("True", PlayerPrefs.GetString("Unlockable_Outfit_6", ""));
+            Assert.Equal("False", PlayerPrefs.GetString("Unlockable_Outfit_4", ""));
             Assert.Contains("[Flurry] event: Content Unlocked: PinkCinderella", Log);
             Assert.Contains("[Flurry] event: Content Unlocked: Rapunzel", Log);
             // An unknown name is -1, which names no outfit.
@@ -103,15 +103,15 @@ namespace RoyalBall.Tests
             GameData.availableOutfits = new bool[6];
             GameData.DateUnlock();
             Assert.All(GameData.availableOutfits, Assert.True);
-            Assert.Equal("True", PlayerPrefs.GetString("Unlockable_Outfit_1"));
+            Assert.Equal("True", PlayerPrefs.GetString("Unlockable_Outfit_1", ""));
 
             GameData.CompletePlaythrough(1);
             Assert.Equal(new[] { false, false, false }, GameData.availableSections);
             GameData.CompletePlaythrough(0);
             Assert.Equal(new[] { false, true, false }, GameData.availableSections);
-            Assert.Equal("True", PlayerPrefs.GetString("Section_2_Unlocked"));
-            Assert.Equal("True", PlayerPrefs.GetString("DressUp_First_Playthrough"));
-            Assert.Equal("True", PlayerPrefs.GetString("Carriage_First_Playthrough"));
+            Assert.Equal("True", PlayerPrefs.GetString("Section_2_Unlocked", ""));
+            Assert.Equal("True", PlayerPrefs.GetString("DressUp_First_Playthrough", ""));
+            Assert.Equal("True", PlayerPrefs.GetString("Carriage_First_Playthrough", ""));
         }
     }
 }

@@ -92,12 +92,7 @@ namespace RoyalBall
             gui.CarriageUIGroup = kit.Object("Carriage UI", gui.transform);
             gui.customizeButtons = new CustomizeButton[3];
             for (int i = 0; i < 3; i++) {
-                CustomizeButton b = kit.Add<CustomizeButton>(parts[i] + " Button " + (i + 1), gui.CarriageUIGroup.transform);
-                b.gameObject.AddComponent<BoxCollider>();
-                b.expandedContent = kit.Object("Expanded", b.transform);
-                b.upButton = Button(kit, "Up Button", b.expandedContent.transform);
-                b.downButton = Button(kit, "Down Button", b.expandedContent.transform);
-                gui.customizeButtons[i] = b;
+                gui.customizeButtons[i] = Customize(kit, parts[i] + " Button " + (i + 1), gui.CarriageUIGroup.transform, "Up Button", "Down Button");
             }
             gui.augmentButton = Button(kit, "Augment Button", gui.CarriageUIGroup.transform);
 

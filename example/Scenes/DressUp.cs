@@ -78,11 +78,8 @@ namespace RoyalBall
             gui.customizeButtons = new CustomizeButton[4];
             string[] items = OutfitConfiguration.itemNames;
             for (int i = 0; i < 4; i++) {
-                CustomizeButton b = Button(kit, items[i] + " Button " + (i + 1), gui.DressUpUIGroup.transform).gameObject.AddComponent<CustomizeButton>();
+                CustomizeButton b = Customize(kit, items[i] + " Button " + (i + 1), gui.DressUpUIGroup.transform, "Up", "Down");
                 b.bgSprite = kit.Add<UISprite>("Background", b.transform).gameObject;
-                b.expandedContent = kit.Object("Expanded", b.transform);
-                b.upButton = Button(kit, "Up", b.expandedContent.transform);
-                b.downButton = Button(kit, "Down", b.expandedContent.transform);
                 gui.customizeButtons[i] = b;
             }
             gui.unlockButton = Button(kit, "Unlock Button", gui.DressUpUIGroup.transform);
@@ -161,7 +158,7 @@ namespace RoyalBall
             return outfit;
         }
 
-        /// <summary>A GenericButton: an NGUI button with the game's button behaviour on it.</summary>
+        /// <summary>A popup placed under the 2D UI.</summary>
         static UIPopupPanel UiPopup(SceneKit kit, string name, Transform ui) {
             UIPopupPanel popup = Popup(kit, name);
             Under(popup.transform, ui);

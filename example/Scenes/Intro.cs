@@ -42,6 +42,15 @@ namespace RoyalBall
             return button;
         }
 
+        /// <summary>A customize button: an NGUI button with its up and down arrows under "Expanded".</summary>
+        public static CustomizeButton Customize(SceneKit kit, string name, Transform parent, string up, string down) {
+            CustomizeButton b = Button(kit, name, parent).gameObject.AddComponent<CustomizeButton>();
+            b.expandedContent = kit.Object("Expanded", b.transform);
+            b.upButton = Button(kit, up, b.expandedContent.transform);
+            b.downButton = Button(kit, down, b.expandedContent.transform);
+            return b;
+        }
+
         public static GenericButton Generic(SceneKit kit, string name, Transform parent) {
             return Button(kit, name, parent).gameObject.AddComponent<GenericButton>();
         }
