@@ -259,6 +259,7 @@ public class Degradation {
 		_meshGradation = systemData.android.data.mesh;
 		_matGradation = systemData.android.data.material;
 		_uiGradation = systemData.android.data.ui;
+		_scriptGradation = systemData.android.data.scripts;
 		_quality = systemData.android.data.quality;
 	}
 
