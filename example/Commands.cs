@@ -121,11 +121,15 @@ namespace RoyalBall
             Mesh mesh = go.GetComponent<SkinnedMeshRenderer>()?.sharedMesh ?? go.GetComponent<MeshFilter>()?.sharedMesh;
             if (mesh != null) Console.WriteLine("mesh: " + mesh.name);
             if (go.renderer != null) Console.WriteLine("materials: " + string.Join(", ", go.renderer.sharedMaterials.Select(m => m == null ? "none" : m.name)));
-            if (go.animation != null) Console.WriteLine("playing: " + string.Join(", ", go.animation.Cast<AnimationState>().Where(s => s.enabled).Select(s => s.clip.name)));
+            if (go.animation != null) Console.WriteLine("playing: " + string.Join(", ", Playing(go.animation)));
             UIFont font = go.GetComponent<UIFont>();
             if (font != null && font.replacement != null) Console.WriteLine("font replacement: " + font.replacement.name);
-            if (t.Cast<Transform>().Any()) Console.WriteLine("children: " + string.Join(", ", t.Cast<Transform>().Select(c => c.name)));
+            string children = string.Join(", ", t.Cast<Transform>().Select(c => c.name));
+            if (children != "") Console.WriteLine("children: " + children);
         }
+
+        /// <summary>The clips the animation plays now.</summary>
+        public static string[] Playing(Animation animation) { return animation.Cast<AnimationState>().Where(s => s.enabled).Select(s => s.clip.name).ToArray(); }
 
         static string Format(Vector3 v) { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", v.x, v.y, v.z); }
 

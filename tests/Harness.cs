@@ -59,7 +59,7 @@ namespace RoyalBall.Tests
         protected static T Find<T>() where T : Component { return SceneKit.Find<T>(); }
 
         /// <summary>Whether the animation plays that clip, as the host's look lists it.</summary>
-        protected static bool Plays(Animation animation, string clip) { return animation.Cast<AnimationState>().Any(s => s.enabled && s.clip.name == clip); }
+        protected static bool Plays(Animation animation, string clip) { return Commands.Playing(animation).Contains(clip); }
 
         public void Dispose() {
             Engine.Reset();
