@@ -79,7 +79,9 @@ namespace RoyalBall.Tests
             Assert.True(ar.introPanel.isOpen);
             Run("tap AR Intro Panel/Close Button", "wait 1", "tap AR Help Button", "wait 1");
             Assert.True(ar.helpPanel.isOpen);
-            Run("tap AR Help Panel/Close Button", "wait 1", "marker 0 found", "wait 2");
+            Run("marker 0 found", "wait 1");
+            Assert.True(ar.helpPanel.isOpen && !gui.CarriageUIGroup.activeSelf);
+            Run("tap AR Help Panel/Close Button", "wait 2");
             Assert.Equal(CarriageGUI.UIState.Augmented_Active, gui.currState);
             Assert.True(Shown("AR Environment") && Shown("AR Bird") && Shown("Body 3"));
             Assert.True(gui.CarriageUIGroup.activeSelf && !gui.augmentButton.gameObject.activeSelf);

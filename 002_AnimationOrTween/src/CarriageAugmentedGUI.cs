@@ -538,6 +538,12 @@ public class CarriageAugmentedGUI : GUIManager
         // decide whether to show AR content and the marker instructions.
         isARMArkerFound = found;
 
+        // While Help is open the change waits: closing Help applies it (OnHideHelpPanel).
+        if (currState == UIState.Help)
+        {
+            return;
+        }
+
         if (found == true)
         {
             currState = UIState.LocateMarker_Active;

@@ -593,15 +593,18 @@ public class CarriageGUI : GUIManager
 			}else if (value == UIState.Augmented_Active && currState == UIState.Augmented) {
 				//Augmenting --> in view
 				
-				CarriageUIGroup.SetActiveRecursively( true );
-				
-				ResetCarriageGUI();
-				SlideAllCustomizeBtnsOut(true, true);
-				SlideAllCustomizeBtnsIn();
+				//while AR help is open the UI waits: closing help brings it in (ToggleUIForAR)
+				if (AugmentedUI.currState != CarriageAugmentedGUI.UIState.Help) {
+					CarriageUIGroup.SetActiveRecursively( true );
+					
+					ResetCarriageGUI();
+					SlideAllCustomizeBtnsOut(true, true);
+					SlideAllCustomizeBtnsIn();
+					
+					augmentButton.gameObject.SetActiveRecursively( false );
+				}
 			
 				AugmentedUI.OnARMarkerFound(true);
-				
-				augmentButton.gameObject.SetActiveRecursively( false );
 			}else if (value == UIState.Augmented && currState == UIState.Augmented_Active) {
 				//in view -> augmenting
 				
