@@ -32,7 +32,10 @@ namespace UnityEngine
         public static Object Instantiate(Object original) { return Engine.Clone((GameObject)original); }
     }
 
-    public class ScriptableObject : Object { }
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
+    }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 

@@ -60,6 +60,25 @@ namespace RoyalBall.Tests
         }
 
         [Fact]
+        public void GlobalAndTypedCalls_PickOutTheirKind() {
+            Start("Degradation");
+            Run("wait 0.1");
+            SkinnedMeshRenderer gown = GameObject.Find("Princess/Gown").GetComponent<SkinnedMeshRenderer>();
+            Renderer veil = GameObject.Find("Veil").renderer;
+            DegradableGameObject spot = GameObject.Find("Sparkle Spot").GetComponent<DegradableGameObject>();
+            Degradation.Add(gown.GetComponent<DegradableMesh>());
+            Degradation.Add(veil.GetComponent<DegradableMaterial>());
+            Degradation.Add(spot);
+            Degradation.SetGlobal(Gradation.High, Gradation.Medium, Gradation.Low);
+            Assert.Equal("Gown_HI", gown.sharedMesh.name);
+            Assert.Equal("Veil_MED", veil.materials[1].name);
+            Assert.Equal(Gradation.Low, Degradation.ui);
+            Assert.Equal(new[] { spot }, Degradation.GetAllOfType<DegradableGameObject>());
+            Degradation.DegradeType<DegradableMaterial>();
+            Assert.Equal("Veil_LO", veil.materials[1].name);
+        }
+
+        [Fact]
         public void FactorsAndCriteriaAgainstTheDeviceProfile() {
             SystemInfo.device = new DeviceProfile { deviceModel = "Tablet X", systemMemorySize = 1024, supportsGyroscope = false,
                 cameras = new[] { new WebCamDevice("Back", false) } };

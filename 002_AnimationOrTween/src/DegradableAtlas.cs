@@ -4,8 +4,8 @@ using UnityEngine;
 public class DegradableAtlas : DegradableObject
 {
 	/// <summary>
-	/// Loads from the "/UI" path as MonoBehaviour assets.
+	/// Loads from the "UI/" path as MonoBehaviour assets.
 	/// </summary>
-	protected override string _path {get {return "/UI";}}
+	protected override string _path {get {return "UI/";}}
 	protected override Type _typeModified {get {return typeof(MonoBehaviour);}}
 }

@@ -27,10 +27,10 @@ public class Degradation_Criteria {
 	public bool Contains(Degradation_Factor factor){return _factors.Contains(factor);}
 
 	/// <summary>
-	/// The manual gradation is not copied; the clone falls back to High.
+	/// The clone keeps the manual gradation and a copy of each factor.
 	/// </summary>
 	public Degradation_Criteria Clone(){
-		Degradation_Criteria newCrit = new Degradation_Criteria();
+		Degradation_Criteria newCrit = new Degradation_Criteria(_manualGradation);
 		newCrit._factors = new List<Degradation_Factor>();
 		for (int i = 0; i < Length; i++){
 			newCrit._factors.Add(_factors[i].Clone());

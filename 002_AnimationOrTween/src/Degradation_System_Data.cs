@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 [System.Serializable]
 public class Degradation_Data_Dynamic : Degradation_Data {
 	[SerializeField] public Degradation_Criteria meshCriteria;
@@ -264,34 +265,37 @@ public class Degradation {
 	}
 
 	public static void SetGlobal(Gradation mesh, Gradation material, Gradation ui){
-		// The foreach casts every registered object to the loop type, so a list holding any other
-		// kind of DegradableObject throws an invalid cast.
-		foreach (DegradableMesh m in DegradableObject.objects){
+		// Each loop picks out the registered objects of its own kind.
+		foreach (DegradableMesh m in DegradableObject.objects.OfType<DegradableMesh>()){
 			m.SetGrade(mesh);
 		}
-		foreach (DegradableMaterial m in DegradableObject.objects){
+		foreach (DegradableMaterial m in DegradableObject.objects.OfType<DegradableMaterial>()){
 			m.SetGrade(material);
+		}
+		_uiGradation = ui;
+		foreach (DegradableAtlas a in DegradableObject.objects.OfType<DegradableAtlas>()){
+			a.SetGrade(ui);
 		}
 	}
 
 	/// <summary>
-	/// The same cast applies here: every registered object must be a T.
+	/// These pick out the registered objects that are a T.
 	/// </summary>
 	public static void DegradeType<T>() where T : DegradableObject{
-		foreach (T t in DegradableObject.objects){
+		foreach (T t in DegradableObject.objects.OfType<T>()){
 			t.Degrade();
 		}
 	}
 	
 	public static void SetGradeOfType<T>(Gradation g) where T : DegradableObject{
-		foreach (T t in DegradableObject.objects){
+		foreach (T t in DegradableObject.objects.OfType<T>()){
 			t.SetGrade(g);
 		}
 	}
 
 	public static T[] GetAllOfType<T>() where T : DegradableObject{
 		List<T> tList = new List<T>();
-		foreach (T t in DegradableObject.objects){
+		foreach (T t in DegradableObject.objects.OfType<T>()){
 			tList.Add(t);
 		}
 		return tList.ToArray();
@@ -386,7 +390,7 @@ public class Degradation_System_Data_Wrapper : MonoBehaviour {
 
 	public void Clear(){
 		if (systemData == null){
-			systemData = new Degradation_System_Data();
+			systemData = ScriptableObject.CreateInstance<Degradation_System_Data>();
 		}
 		else {
 			systemData.Clear();
