@@ -109,6 +109,7 @@ namespace RoyalBall.Tests
             Run("tap Zoom Out Button", "tap Zoom Out Button", "wait 1");
             Assert.True(photo.cam.transform.position.z < start - 0.1f);
             Run("tap Snap Button", "wait 10");
+            Assert.Single(Log.Split('\n'), line => line == "capture");
             string file = Path.Combine(dataPath, "RoyalBall_PhotoOp1.png");
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(file).Take(4).ToArray());
             Assert.True(File.Exists(Path.Combine(dataPath, "Gallery", "RoyalBall_PhotoOp1.png")));
@@ -122,7 +123,7 @@ namespace RoyalBall.Tests
             Assert.Equal(PhotoOpGUI.UIState.PhotoOp, Find<PhotoOpGUI>().currState);
             Run("tap Photo Back Button", "wait 3");
             Assert.Equal(DressUpGUI.UIState.Dressup, Gui.currState);
-            Assert.True(Logic.sceneCamera.enabled && !photo.cam.enabled);
+            Assert.True(Logic.sceneCamera.enabled && !photo.cam.enabled && !Gui.photoOp);
         }
 
         [Fact]
@@ -176,6 +177,8 @@ namespace RoyalBall.Tests
                 Assert.True(gui.DressUpUIGroup.activeSelf);
                 Assert.False(screen.Item2.gameObject.activeSelf);
             }
+            gui.SetCustomizedBtnState(DressUpMenuItems.Necklace, false);
+            Assert.Equal(0.5f, gui.customizeButtons[2].bgSprite.GetComponent<UISprite>().color.a);
         }
 
         [Fact]

@@ -85,6 +85,21 @@ namespace RoyalBall.Tests
         }
 
         [Fact]
+        public void AFadeStartedDuringAnotherTakesItsPlace() {
+            Start("Intro");
+            Run("wait 0.1");
+            string ended = "";
+            TransitionController.TransitionEnded += (id, state) => ended += id + " " + state + ";";
+            TransitionController.FadeIn("first", 1f);
+            Run("wait 0.5");
+            TransitionController.FadeOut("second", 1f);
+            Run("wait 1.5");
+            Assert.Empty(Engine.exceptions);
+            Assert.Equal("second Out;", ended);
+            Assert.False(TransitionController.isTransitioning || TransitionController.camera.enabled);
+        }
+
+        [Fact]
         public void ReplayReloadsTheIntroAndCloseWaitsForTheFade() {
             Start("Intro");
             Run("tap Skip Intro Button", "wait 1.1");

@@ -385,10 +385,12 @@ public class DressUpGUI : GUIManager {
 	}
 	
 	public void SetCustomizedBtnState(DressUpMenuItems item, bool state) {
-		Color color = customizeButtons[(int)item].bgSprite.GetComponent<UISprite>().color;
+		// The button index is the item's bit (4 gives 2), the inverse of OnCustomizeBtnClick.
+		int btnID = (int)Math.Round( Math.Log( (int)item, 2 ) );
+		Color color = customizeButtons[btnID].bgSprite.GetComponent<UISprite>().color;
 		// Half alpha marks a disabled slot. Full alpha restores it.
 		color.a = state ? 1.0f : .5f;
-		customizeButtons[(int)item].bgSprite.GetComponent<UISprite>().color = color;
+		customizeButtons[btnID].bgSprite.GetComponent<UISprite>().color = color;
 	}
 	
 	public void OnCustomizeBtnClick(int btnID) {

@@ -150,6 +150,8 @@ public class DressUpSceneLogic : SceneLogic
                 {
                     gui.currState = DressUpGUI.UIState.Dressup;
                     ShowScene();
+                    photoOpLogic.Close();
+                    gui.photoOp = false;
                     gui.currState = DressUpGUI.UIState.Dressup;
                     TransitionController.FadeOut(id, 1f);
                 }

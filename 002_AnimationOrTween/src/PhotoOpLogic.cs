@@ -138,13 +138,20 @@ public class PhotoOpLogic : SceneLogic
                 }
                 else if (state == TransitionController.TransitionState.Out)
                 {
-                    // the photo op is now showing, so start listening
+                    // the photo op is now showing, so start listening; each handler is dropped
+                    // first, so it is listening once however often this fires or Open ran
+                    social.onScreenCaptureCompleted -= OnCapture;
                     social.onScreenCaptureCompleted += OnCapture;
                     Debug.LogWarning("This is firing 2 times when you zoom into the mirror!");
+                    gui.OnBack -= OnBack;
                     gui.OnBack += OnBack;
+                    gui.OnZoom -= OnZoom;
                     gui.OnZoom += OnZoom;
+                    gui.OnEmail -= OnEmail;
                     gui.OnEmail += OnEmail;
+                    gui.OnWebLink -= OnWebLink;
                     gui.OnWebLink += OnWebLink;
+                    gui.OnSnap -= Capture;
                     gui.OnSnap += Capture;
                 }
                 break;
@@ -225,8 +232,8 @@ public class PhotoOpLogic : SceneLogic
     {
         Debug.LogWarning("SHOULDN'T BE CALLING THIS ANYMORE. EVENTS WILL SORT THIS OUT FOR US!");
         Debug.Log("opening photo op");
-        // These handlers are the same ones the transition events add, so calling this as well
-        // registers them twice.
+        // These handlers are the same ones the transition's Out end adds; it drops them first,
+        // so calling this as well still leaves each registered once.
         social.onScreenCaptureCompleted += OnCapture;
         Debug.LogWarning("ADDED AGAIN!!");
         gui.OnBack += OnBack;

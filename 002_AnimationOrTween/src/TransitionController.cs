@@ -156,6 +156,8 @@ public class TransitionController : MonoBehaviour {
 	
 	void DoFadeIn(string id)
 	{
+		// A running fade is stopped first, so only one routine drives the state and alpha.
+		StopAllCoroutines();
 		StartCoroutine(FadeInRoutine(id));
 	}
 	
@@ -203,6 +205,7 @@ public class TransitionController : MonoBehaviour {
 	
 	void DoFadeOut(string id)
 	{
+		StopAllCoroutines();
 		StartCoroutine(FadeOutRoutine(id));
 	}
 	
