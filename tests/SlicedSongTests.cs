@@ -32,6 +32,14 @@ namespace RoyalBall.Tests
             Assert.Equal(new[] { "Intro", "Verse", "Chorus", "Bridge", "Verse", "Chorus", "Outro" }, heard);
             Assert.False(Find<SlicedSong>().audio.isPlaying);
             Assert.Single(Regex.Matches(Log, "All done!"));
+            // Space again while the intro plays starts it over: one chain, so the song ends once.
+            heard.Clear();
+            ClearLog();
+            Listen("Space", 0.5f, heard);
+            Listen("Space", 2.2f, heard);
+            Listen("DownArrow", 3f, heard);
+            Assert.Equal(new[] { "Intro", "Intro", "Verse", "Chorus", "Bridge", "Outro" }, heard);
+            Assert.Single(Regex.Matches(Log, "All done!"));
         }
     }
 }

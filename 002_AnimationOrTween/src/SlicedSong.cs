@@ -41,6 +41,9 @@ public class SlicedSong : MonoBehaviour
 		
 		currentState = State.Intro;
 		
+		// A song already playing is stopped, so only one segment chain runs.
+		StopCoroutine("PlaySegment");
+		
 		StartCoroutine("PlaySegment", intro);
 	}
 	
