@@ -224,7 +224,9 @@ namespace RoyalBall.Tests
             wardrobe.Open();
             foreach (string e in new[] { "Next Dress", "Prev Dress", "Remove Dress" }) say(e);
             Assert.Equal(new[] { -1, -1, -1, -1 }, Shown(wardrobe.outfit));
-            Assert.Throws<IndexOutOfRangeException>(() => say("Select Dress"));
+            int[] before = Shown(Logic.outfit);
+            say("Select Dress");
+            Assert.Equal(before, Shown(Logic.outfit));
 
             GameData.SaveOutfitConfigurations(new[] { new OutfitConfiguration(4, 4, 4, 4) });
             wardrobe.Open();
@@ -243,6 +245,9 @@ namespace RoyalBall.Tests
             say("Remove Dress");
             Assert.Equal(new[] { 0, 0, 0, 0 }, Shown(wardrobe.outfit));
             Assert.Equal("0,0,0,0;2,2,2,2;", PlayerPrefs.GetString("Outfit_Configurations", ""));
+            // Reopened after browsing, the wardrobe shows and selects the first outfit again.
+            say("Next Dress");
+            wardrobe.Open();
             say("Select Dress");
             Assert.Equal(new[] { 0, 0, 0, 0 }, Shown(Logic.outfit));
             Assert.Equal(0, PlayerPrefs.GetInt("Outfit_Dress_Config", -1));

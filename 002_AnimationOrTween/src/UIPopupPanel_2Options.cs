@@ -55,7 +55,10 @@ public class UIPopupPanel_2Options : UIPopupPanel
 			
 	internal override void _OnOpen ()
 	{
-		// The second button is wired each time the popup opens. OnClick removes the handler again.
+		// The second button is shown and wired each time the popup opens. OnClick removes the
+		// handler again.
+		secondButton.GetComponent<UISprite>().enabled = true;
+		secondButton.collider.enabled = true;
 		UIEventListener.Get(secondButton.gameObject).onClick += OnClick;
 	}
 		

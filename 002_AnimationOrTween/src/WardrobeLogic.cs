@@ -125,8 +125,9 @@ public class WardrobeLogic : SceneLogic {
 			GameData.ReportSavedOutfits();
 			break;
 		case "Select Dress":
-			// Unlike the other cases this has no empty check, and DressSelected is raised with no
-			// null check.
+			// DressSelected is raised with no null check.
+			if(configs.Length == 0)
+				break;
 			GameData.dressConfig = configs[_currentConfig];
 			GameData.CacheOutfit();
 			DressSelected();
@@ -138,9 +139,9 @@ public class WardrobeLogic : SceneLogic {
 	{
 		GameData.ReportSavedOutfits();
 		cam.enabled = true;
-		// Each Open reloads from saved data and shows the first outfit, without resetting
-		// _currentConfig.
+		// Each Open reloads from saved data and shows the first outfit.
 		configs = GameData.LoadDressConfigurations();
+		_currentConfig = 0;
 		if(configs.Length == 0)
 		{
 			outfit.LoadConfiguration(OutfitConfiguration.Empty);
