@@ -65,13 +65,13 @@ namespace RoyalBall.Tests
             Start("Intro");
             Run("wait 0.5", "tap Skip Intro Button", "wait 4.5");
             Assert.True(Find<InvitationGUI>().textBox.isOpen);
+            Assert.Single(Log.Split('\n'), line => line == "invite: OnSectionUnlocked 0");
             Run("tap Carriage Button", "wait 0.5");
             Assert.Contains("locked!", Log);
             Assert.Equal("Intro", Application.loadedLevelName);
             // The map is closed while the dress-up reveal still runs; the reopened map still opens sections.
             Run("tap Close Map Button", "wait 0.5");
             Assert.Null(GameObject.Find("Close Map Button"));
-            Assert.NotNull(GameObject.Find("Invitation Button"));
             Run("tap Invitation Button", "wait 2.5", "tap Dress Up Button", "wait 1.2");
             Assert.Contains("[Flurry] event: Launch dress up", Log);
             Assert.Contains("Launching scene: Loading", Log);

@@ -94,9 +94,10 @@ public class InvitationGUI : GUIManager
 			StartWiggleInviteButton();
 		}
 		
-		// These subscriptions add to the ones made in Init, so after Init and an enable both
-		// handlers can fire twice per event.
+		// Init subscribes too, so each handler is dropped first and fires once per event.
+		GameData.OnContentUnlock -= OnContentUnlocked;
 		GameData.OnContentUnlock += OnContentUnlocked;
+        GameData.OnSectionUnlock -= OnSectionUnlocked;
         GameData.OnSectionUnlock += OnSectionUnlocked;
 	}
 	
@@ -179,7 +180,7 @@ public class InvitationGUI : GUIManager
 		sectionToReveal = revealSectionID;
 			
 		// Opening the map stops the wiggle right away; OnEnter's CheckUnlockStatus only updates
-		// the flag and does not restart it.
+		// the flag, and ShowMenuButton restarts it when the map closes.
 		StopWiggleInviteButton();
 		OnEnter();
 	}
@@ -231,6 +232,12 @@ public class InvitationGUI : GUIManager
 		Debug.Log("isWiggling = " + isWiggling );
 		
 		openMenuBtn.gameObject.SetActiveRecursively(true);
+		
+		// Opening the map stopped the wiggle; it starts again while unlocks still wait.
+		if(isWiggling)
+		{
+			StartWiggleInviteButton();
+		}
 	}
 	
 	public void HideMenuButton()
