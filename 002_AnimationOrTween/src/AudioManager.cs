@@ -269,6 +269,8 @@ public class AudioManager : MonoBehaviour
             if (shouldStop)
                 src.Stop();
         }
+        // As in DoStopAll, pending queued clips and fades are cancelled with the tracks.
+        StopAllCoroutines();
         Clean();
         tracks.Clear();
     }

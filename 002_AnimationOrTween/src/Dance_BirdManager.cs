@@ -181,7 +181,7 @@ public class Dance_BirdManager : MonoBehaviour
 				startPosition = leftStartPoint;
 				endPosition = rightStartPoint;
 				exitPosition = rightSpawnPoint;
-				lookDirection = new Vector3(0, 90, 0);
+				lookDirection = new Vector3(0, -90, 0);
 				break;
 				
 			case RotationDirection.Down:

@@ -442,7 +442,7 @@ public class DressUpUnlockGUI : GUIManager {
 	}
 
 	private void HideUnlockPanel() {
-		// ShowGameUnlockPanel is not unsubscribed here.
+		this.ARUnlockPrompt.OnClose -= ShowGameUnlockPanel;
 		this.ARUnlockPrompt.OnClose -= OnARUnlockPromptClose;
 		this.ARUnlockPrompt.CloseManual();
 		HideUnlockARImages();

@@ -313,8 +313,8 @@ public class GameData : MonoBehaviour
         playthroughs[id] = true;
 
         // The carriage area opens here only on or after this date. Playthroughs finished earlier
-        // are caught at the next load by GetPlaythroughs, which checks one day later.
-        if( id == 0 && IsPastDate( 10, 31, 2012 ) )
+        // are caught at the next load by GetPlaythroughs, which checks the same date.
+        if( id == 0 && IsPastDate( 11, 1, 2012 ) )
             UnlockSection( Scenes.Carriage );
         
         SavePlaythroughs();

@@ -29,6 +29,8 @@ public class PhysicalCamera : MonoBehaviour {
 	public void Stop()
 	{
 		StopAllCoroutines();
+		// UseCompass turns the compass on; Go turns it on again.
+		Input.compass.enabled = false;
 	}
 	
 	// No Device Compasses or Gyroscopes, use keyboard:

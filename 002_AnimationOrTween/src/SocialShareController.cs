@@ -152,6 +152,9 @@ public class SocialShareController : MonoBehaviour {
 		// ReadPixels must run after rendering finishes, otherwise the grab can be incomplete.
 		yield return new WaitForEndOfFrame();
 		
+		// The previous capture is released before the new one replaces it.
+		if (screenCap)
+			Destroy(screenCap);
 		screenCap = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 		screenCap.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0, false);
 		screenCap.Apply();
