@@ -72,6 +72,7 @@ namespace RoyalBall.Tests
             // The map is closed while the dress-up reveal still runs; the reopened map still opens sections.
             Run("tap Close Map Button", "wait 0.5");
             Assert.Null(GameObject.Find("Close Map Button"));
+            Assert.NotNull(GameObject.Find("Invitation Button"));
             Run("tap Invitation Button", "wait 2.5", "tap Dress Up Button", "wait 1.2");
             Assert.Contains("[Flurry] event: Launch dress up", Log);
             Assert.Contains("Launching scene: Loading", Log);
